@@ -1,0 +1,7 @@
+/// <summary>
+/// Pairs cached file content with the path it belongs to.
+/// </summary>
+public class ClientCacheFileInfo{
+	public byte[] bytes;
+	public string filePath;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using DorvaRo;
+
+public class ContentItem : MonoBehaviour {
+
+	public object Data;
+
+}

@@ -1,0 +1,12 @@
+namespace DorvaRo
+{
+	public class NotificationDefines
+	{
+		/// <summary>
+		/// Holds no state or members.
+		/// </summary>
+		public NotificationDefines ()
+		{
+		}
+	}
+}

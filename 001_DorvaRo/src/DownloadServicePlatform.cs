@@ -1,0 +1,10 @@
+public class DownloadServicePlatform:IServicePlatform
+{
+    /// <summary>
+    /// Each call builds a new service. Reuse depends on Services caching the result.
+    /// </summary>
+    public IService RegisterSevice()
+    {
+        return new AndroidDownloadService();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Response wrapper for the top navigation.
+/// </summary>
+public class HeadNavVO : BaseNetVO
+{
+    public NavDetailDatas data;
+}

@@ -1,0 +1,10 @@
+public sealed class PublicServicePlatform:IServicePlatform
+{
+    /// <summary>
+    /// Each call builds a new service. Reuse depends on Services caching the result.
+    /// </summary>
+    public IService RegisterSevice()
+    {
+        return new AndroidPublicService();
+    }
+}

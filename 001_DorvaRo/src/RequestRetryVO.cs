@@ -1,0 +1,6 @@
+public class RequestRetryVO
+{
+	public ConfirmationVO.ConfirmCallback callBack;
+	public bool retryFlag = false;
+	public int count = 0;
+}

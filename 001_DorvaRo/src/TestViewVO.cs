@@ -1,0 +1,11 @@
+/// <summary>
+/// Data holder for TestView.
+/// </summary>
+public class TestViewVO
+{
+	public TestViewVO ()
+	{
+	}
+
+	public int testNum;
+}

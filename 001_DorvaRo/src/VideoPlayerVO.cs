@@ -1,0 +1,9 @@
+using DorvaRo;
+
+/// <summary>
+/// Video player view data.
+/// </summary>
+public class VideoPlayerVO : BaseViewVO
+{
+
+}

@@ -1,0 +1,6 @@
+public class VideoSliceQuality
+{
+    public VideoQuality mQuality;
+
+    public int mBits;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+#if UNITY_STANDALONE_WIN
+public abstract class WindowsServiceBase
+{
+    protected WindowsServiceBase()
+    {
+    }
+}
+#endif
