@@ -117,7 +117,10 @@ public class ResLoader
         LoadStreamAssetIndex();
 
         this.Status = ResLoaderStatus.ST_PREPARE;
-        this.Status = ResLoaderStatus.ST_READY;
+        if(string.IsNullOrEmpty(downloader.ServerUrl))
+            this.Status = ResLoaderStatus.ST_READY;
+        else
+            downloader.Download(confIdxFile, OnDownloadIndexFinish);
 		
 		this.LoadStatus = ResLoadStatus.ST_OK;
 		if(GetStorage("cache") > 0)
