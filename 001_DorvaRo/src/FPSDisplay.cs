@@ -1,7 +1,6 @@
 using UnityEngine;
 using NativeLib.Core;
 using System;
-using NativeLib.Mobile.Android;
 using UnityEngine.UI;
 using System.Text;
 

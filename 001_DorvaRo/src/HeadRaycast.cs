@@ -1,5 +1,4 @@
 using UnityEngine;
-using MojingSDK;
 /// <summary>
 /// Tracks which collider the head gaze currently hits, refreshed every frame so gaze-driven
 /// conditions can read it.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MojingSDK;
 using DorvaRo;
 using DorvaRo.ComponentModel;
 

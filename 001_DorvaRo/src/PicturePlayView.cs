@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using MojingSDK;
 using Horizon.Resource;
 using System.Collections.Generic;
 using DorvaRo;

@@ -2,6 +2,10 @@ using System;
 
 namespace Horizon
 {
+public delegate void Action();
+public delegate void Action<T>(T arg);
+public delegate void Action<T1, T2>(T1 arg1, T2 arg2);
+
 // the framework's log, resolved by the bare `Debug` inside namespace Horizon.*
 public class Debug
 {

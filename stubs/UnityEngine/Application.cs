@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Application): paths and platform are set by the host.
+// Stand-in for the Unity engine (UnityEngine.Application): paths and platform are set by the host; Quit is carried out by EngineHost at the end of the frame.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,8 +42,22 @@ namespace UnityEngine
             get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; }
         }
 
+        public static string loadedLevelName = "";
+
+        // the scene's content is the engine's: a new level only clears the objects not kept
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            loadedLevelName = name;
+            EngineHost.LoadLevel(0);
+            AsyncOperation op = new AsyncOperation();
+            op.SetProgress(1f);
+            op.Complete();
+            return op;
+        }
+
         public static void OpenURL(string url) { openedUrls.Add(url); }
 
+        /// <summary>Recorded; EngineHost.Step ends the frame, then sends OnApplicationQuit and destroys the scene.</summary>
         public static void Quit() { isQuitting = true; }
     }
 }

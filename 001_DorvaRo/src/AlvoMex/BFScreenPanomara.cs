@@ -1,5 +1,4 @@
 using UnityEngine;
-using mojingSDK;
 using DorvaRo;
 using DorvaRo.VideoPlay;
 

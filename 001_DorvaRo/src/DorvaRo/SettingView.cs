@@ -1,8 +1,5 @@
 using System.Linq;
 using com.bf.mgs.sdk;
-using Mojing.Logic;
-using Mojing.Logic.Data;
-using Mojing.Logic.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Mojing.Logic.UI;
-using Mojing.Logic;
 
 namespace DorvaRo
 {

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Mojing;
-using Mojing.Logic;
-using Mojing.Logic.UI;
 using com.bf.mgs.sdk;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Video;
 
 namespace DorvaRo
 {

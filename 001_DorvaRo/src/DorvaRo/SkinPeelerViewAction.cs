@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Mojing;
-using Mojing.Logic.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using Mojing.Logic;
 
 namespace DorvaRo
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DorvaRo;
 using com.bf.mgs.sdk;
 using CurvedUI;
-using Mojing.Logic.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DorvaRo;
-using Mojing.Logic.Data;
-using Mojing.Logic.UI;
 
 namespace DorvaRo
 {
