@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using JsonFx.Json;
-using Services;
+using static Services;
 
 public class AdManager : MonoBehaviour {
     public AdPanel[] m_panelStorage;

@@ -52,8 +52,7 @@ public class AndroidCallback
         AndroidProxy.Instance.DownloadingCallback = OnDownloadingCallback;
         AndroidProxy.Instance.DownLoadCompletedCallback = OnDownLoadCompletedCallback;
         AndroidProxy.Instance.DownLoadedCallback = OnDownLoadedCallback;
-        // Unlike the other events, this one comes from WindowsProxy, not AndroidProxy.
-        WindowsProxy.Instance.FlyCallback = OnFlyScreenCallback;
+        AndroidProxy.Instance.FlyCallback = OnFlyScreenCallback;
         AndroidProxy.Instance.CleanApplicationCacheCallback = OnCleanApplicationCacheCallback;
         AndroidProxy.Instance.HistoryCallback = OnHistoryCallback;
         AndroidProxy.Instance.LocalVideoThumbnailCallback = OnLocalVideoThumbnailCallback;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using JsonFx.Json;
-using DorvaRo.Service;
 
 /// <summary>
 /// Each call forwards to a static method on the Java download class; DownloadData is passed as

@@ -1,4 +1,3 @@
-using DorvaRo.Service;
 using JsonFx.Json;
 
 /// <summary>

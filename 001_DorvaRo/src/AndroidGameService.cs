@@ -1,4 +1,3 @@
-using DorvaRo.Service;
 
 /// <summary>
 /// Checks and launches installed Android packages by package name through the Java game class.

@@ -1,4 +1,3 @@
-using DorvaRo.Service;
 using UnityEngine;
 /// <summary>
 /// Local video and screen casting calls; most return nothing and leave the results to the Java

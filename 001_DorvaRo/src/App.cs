@@ -260,6 +260,8 @@ public class App {
 		game = new DorvaRo.Game ();
 		game.Start ();
 		persistentManager = new ClientDataManager ();
+		otaUITextureManager = new OTAUITextureManager ();
+		Services.PublicService.SendAndroidProxyToAndroid ();
 	}
 
 	/// <summary>

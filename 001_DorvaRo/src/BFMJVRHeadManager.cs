@@ -1,6 +1,6 @@
 using UnityEngine;
 using JsonFx.Json;
-using Services;
+using static Services;
 
 /// <summary>
 /// 头盔控制器 

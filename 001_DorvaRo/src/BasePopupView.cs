@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Flow;
+using Util = Horizon.Util;
 using DorvaRo;
 
 /// <summary>
@@ -47,9 +47,9 @@ public abstract class BasePopupView : BaseView
 	{
 		// OKBtn and CancelBtn are assumed present: a missing one throws here, while CloseBtn is
 		// optional.
-		_okBtn = this.gameObject.GetObjectExactMatch("OKBtn").GetComponent<BFButton>();
-		_cancelBtn = this.gameObject.GetObjectExactMatch("CancelBtn").GetComponent<BFButton>();
-		GameObject closeBtnGo = this.gameObject.GetObjectExactMatch("CloseBtn");
+		_okBtn = Util.GetObjectExactMatch(this.gameObject, "OKBtn").GetComponent<BFButton>();
+		_cancelBtn = Util.GetObjectExactMatch(this.gameObject, "CancelBtn").GetComponent<BFButton>();
+		GameObject closeBtnGo = Util.GetObjectExactMatch(this.gameObject, "CloseBtn");
 		if (closeBtnGo != null)
 		{
 			_CloseBtn = closeBtnGo.GetComponent<BFButton>();
@@ -145,22 +145,22 @@ public abstract class BasePopupView : BaseView
 		if (okLabel == null) { okLabel = string.Empty; }
 		if (cancelLabel == null) { cancelLabel = string.Empty; }
 
-		GameObject titleText = this.gameObject.GetObjectExactMatch("TitleText");
+		GameObject titleText = Util.GetObjectExactMatch(this.gameObject, "TitleText");
 		if (titleText != null)
 		{
 			titleText.GetComponent<Text>().text = title;
 		}
-		GameObject contentText = this.gameObject.GetObjectExactMatch("ContentText");
+		GameObject contentText = Util.GetObjectExactMatch(this.gameObject, "ContentText");
 		if (contentText != null)
 		{
 			contentText.GetComponent<Text>().text = content;
 		}
-		GameObject okText = this.gameObject.GetObjectExactMatch("OkText");
+		GameObject okText = Util.GetObjectExactMatch(this.gameObject, "OkText");
 		if (okText != null)
 		{
 			okText.GetComponent<Text>().text = okLabel;
 		}
-		GameObject cancelText = this.gameObject.GetObjectExactMatch("CancelText");
+		GameObject cancelText = Util.GetObjectExactMatch(this.gameObject, "CancelText");
 		if (cancelText != null)
 		{
 			cancelText.GetComponent<Text>().text = cancelLabel;

@@ -8,6 +8,7 @@ using System.IO;
 using DG.Tweening;
 using UnityEngine.UI;
 using Horizon;
+using Debug = UnityEngine.Debug;
 using System.Threading;
 
 /// <summary>
@@ -254,7 +255,7 @@ public abstract class BaseView : MonoBehaviour
 	/// <summary>
 	/// Logs and returns null when no child of that name has a RawImage.
 	/// </summary>
-	public RawImage AddTexture(string rawImageName, GameObject parentObj, string url, Action<Texture> callback = null, bool isFromLocal = false, bool isFromCache = false, bool isDestroy = true)
+	public RawImage AddTexture(string rawImageName, GameObject parentObj, string url, System.Action<Texture> callback = null, bool isFromLocal = false, bool isFromCache = false, bool isDestroy = true)
 	{
 		RawImage imageControl = GetChildWight<RawImage> (rawImageName, parentObj);
 
@@ -268,7 +269,7 @@ public abstract class BaseView : MonoBehaviour
 		return imageControl;
 	}
 
-	public RawImage AddTexture(GameObject imageObj, string url, Action<Texture> callback = null, bool isFromLocal = false, bool isFromCache = false, bool isDestroy = true)
+	public RawImage AddTexture(GameObject imageObj, string url, System.Action<Texture> callback = null, bool isFromLocal = false, bool isFromCache = false, bool isDestroy = true)
 	{
 		RawImage imageControl = imageObj.GetComponent<RawImage>();
 
@@ -288,7 +289,7 @@ public abstract class BaseView : MonoBehaviour
 	/// </summary>
 	/// <returns>The texutre.</returns>
 	/// <param name="url">URL.</param>
-	public RawImage AddTexutre(RawImage imageControl, string url, Action<Texture> callback = null, bool isFromLocal = false, bool isFromCache = false, bool isDestroy = true)
+	public RawImage AddTexutre(RawImage imageControl, string url, System.Action<Texture> callback = null, bool isFromLocal = false, bool isFromCache = false, bool isDestroy = true)
 	{
 		// With isDestroy the placeholder shows while loading. The same flag decides whether the
 		// result is tracked and put in a memory cache.

@@ -1,11 +1,11 @@
 using Horizon;
 using UnityEngine.UI;
 using UnityEngine;
-using Languages;
 public class CommonKeypadView : BaseView
 {
 	#region variable
 	private Horizon.BFKeypad3D _keypad;
+	private static SougouMgr _sougouMgr;
 	public Horizon.BFKeypad3D KeyPad 
 	{
 		get { return _keypad;}
@@ -20,6 +20,12 @@ public class CommonKeypadView : BaseView
 		RegisterAction (typeof(CommonKeypadViewAction).Name);
 
 		_keypad=GetChildWight<Horizon.BFKeypad3D>("CommonKeyPadPanel",gameObject);
+
+		// The keypad asks the pinyin engine for words on mobile: started once, on the first bind.
+		if (_sougouMgr == null && Application.isMobilePlatform) {
+			_sougouMgr = new SougouMgr ();
+			StartCoroutine (_sougouMgr.CopyStreamingAssetAndLoad ("Dict", () => {}));
+		}
 	}
 
 	#endregion

@@ -1,4 +1,3 @@
-using Flow;
 using System;
 using DorvaRo;
 public class ConfirmationUI : BasePopupView

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using DorvaRo;
-using SimpleJSON;
 
 public class DServerConnection : DefaultServerConnection{
    

@@ -6,11 +6,9 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using DorvaRo;
-using DorvaRo.UI;
 using global::BestHTTP;
 using JsonFx.Json;
-using Redux.UI.Confirmation;
-using Services;
+using static Services;
 using UnityEngine;
 
 public class DefaultServerConnection : MonoBehaviour
@@ -50,7 +48,6 @@ public class DefaultServerConnection : MonoBehaviour
 
 	protected UnicodeEncoding unicodeEncoding = new UnicodeEncoding();
 
-	private Encrypt _Encrypt = new Encrypt();
 
 	public int _Bytesoffset = 11;
 

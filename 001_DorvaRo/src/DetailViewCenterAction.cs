@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DorvaRo;
-using DorvaRo.Services;
+using static Services;
 
 public class DetailViewCenterAction : BaseViewAction
 {

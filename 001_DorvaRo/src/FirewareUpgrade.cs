@@ -1,5 +1,4 @@
-using Assets.Scripts.Game.Services;
-using Alrolia.MVC.model;
+using static Services;
 using UnityEngine;
 
 /// <summary>
@@ -49,7 +48,7 @@ public class FirewareUpgrade
 
     private static void OnFirewareVersionCallback(int arg1, int arg2)
     {
-        Assets.Scripts.Game.Services.FirewareService.SetFirewareVersion(arg1, arg2);
+        Services.FirewareService.SetFirewareVersion(arg1, arg2);
     }
 
     /// <summary>
@@ -108,6 +107,6 @@ public class FirewareUpgrade
         }
 
         CurrentUpgradeStatus = UpgradeStatus.Null;
-        Assets.Scripts.Game.Services.FirewareService.CheckFirewareUpdate();
+        Services.FirewareService.CheckFirewareUpdate();
     }
 }

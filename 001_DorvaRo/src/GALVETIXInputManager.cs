@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Services;
+using static Services;
 using MojingSample.CrossPlatformInput;
 
 /// <summary>

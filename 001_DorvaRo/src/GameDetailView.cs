@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using System;
 using DorvaRo;
-using DorvaRo.Services;
+using static Services;
 
 
 /// <summary>

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using DorvaRo.Services;
 using DorvaRo;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 using Horizon;
 

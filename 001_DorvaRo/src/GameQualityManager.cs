@@ -17,14 +17,14 @@ public class DeviceQualityInfo
 	public DeviceRenderQualityDetail detail_render_qs;
 }
 
-[SerializeField]
+[System.Serializable]
 public class DeviceMemoryQualityDetail
 {
 	public string memory_qs_name;
 	public MemorySettingInfo memory_qs_info;
 }
 
-[SerializeField]
+[System.Serializable]
 public class DeviceRenderQualityDetail
 {
 	public string render_qs_name;

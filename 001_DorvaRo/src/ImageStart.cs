@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.IO;
-using BF;
 using System;
-using DorvaRo.ComponentModel;
 using BestHTTP;
 /// <summary>
 /// Loads one panorama from a URL, caching http downloads by file name in the download folder.
@@ -70,6 +68,7 @@ public class ImageStart : MonoBehaviour {
         if (string.IsNullOrEmpty(_mUrl))
         {
             Debug.LogError("Image url info is null !");
+            return;
         }
 
         HTTPManager.IsCachingDisabled = true;

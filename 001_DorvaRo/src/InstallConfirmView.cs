@@ -1,7 +1,5 @@
 using UnityEngine;
-using Flow;
 using DorvaRo;
-using Services;
 using System;
 
 public class InstallConfirmView : BaseView

@@ -18,7 +18,7 @@ public class LoadingViewAction : BaseViewAction
         {
             case NotificationKey.OpenLoadingActionView:
                 // Checking first keeps the loading view from being shown twice.
-                if (!App.UIMgr.IsViewShow("InsideUnzipLoadingView"))
+                if (!App.UIMgr.IsPersistentViewShow("InsideUnzipLoadingView"))
                 {
                     App.UIMgr.ShowPersistentView("InsideUnzipLoadingView");
                 }
@@ -27,7 +27,8 @@ public class LoadingViewAction : BaseViewAction
                 App.UIMgr.HidePersistentView("InsideUnzipLoadingView");
                 break;
             case NotificationKey.PostDownloadingProgress:
-                var downloadProgress = (float)((object[])notification.Data)[0];
+                object progressData = ((object[])notification.Data)[0];
+                var downloadProgress = progressData is HttpDownloadingProgressInfo ? ((HttpDownloadingProgressInfo)progressData).progress : (float)progressData;
                 // Download progress is only logged and not shown.
                 DebugHelper.LogError(downloadProgress);
                 break;

@@ -237,7 +237,7 @@ public class LoginProxy : BaseProxy
 				App.ResUpdateMgr.SetErrorDownloadHandler(OnErrorDownload);
 				App.ResUpdateMgr.SetProgressHandler(OnProgress);
 			
-				ResDownloader downloader = App.ResMgr.Loader.Downloader;
+				DownloadMgr downloader = App.ResMgr.Loader.Downloader;
 				App.ResUpdateMgr.downloader = downloader;
 				
 				App.ResUpdateMgr.CacheFolder = App.PckCheckerMgr.CacheResFolder;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using Services;
 
 /// <summary>
 /// Unity entry point that creates the App, forwards lifecycle events to it and caps the frame loop.

@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Horizon;
-using Horizon.ClickSystem;
 using UnityEngine;
 using UnityEngine.UI;
-using MiniJSON;
-using LitJSON;
 using DorvaRo;
 
 public class NoteView : BaseView

@@ -5,7 +5,7 @@ using DorvaRo;
 public class NotificationCenter : NotificationManager
 {
     private UIActionRegister _uiRegister;
-    public UIActionRegister UIRegister
+    public override UIActionRegister UIRegister
     {
         get
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Linq;
-using LibBfTVLive;
 using System.Collections.Generic;
 
 public class OLVideoPlayerManager : VideoPlayerManager
@@ -601,7 +600,7 @@ public class OLVideoPlayerManager : VideoPlayerManager
         {
             type = Video3DType.VideoLR3DNoZoom;
         }
-        StartPlay(AlvoMex.BFPlayerType.GPU_PLUS_PLAYER, url, type);
+        StartPlay(AlvoMex.BFPlayerType.GPU_PLUS_PLAYER, url, type, 0);
 	}
 
     public void LiveRefreshSteam(bool force)

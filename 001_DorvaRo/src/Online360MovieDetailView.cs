@@ -154,7 +154,7 @@ public class Online360MovieDetailView : BaseView
     private void PurchaseConfirmHandle(BasePopupView.CALLBACK_BUTTON type, object obj)
     {
         // Only the confirm button acts. Cancel and close do nothing.
-        if (type == BasePopupView.CALLBACK_BUTTON.BUTTON_YES)
+        if (type == BasePopupView.CALLBACK_BUTTON.OK)
         {
             if (!Services.UserService.CheckUserLogin())
             {
@@ -194,7 +194,7 @@ public class Online360MovieDetailView : BaseView
     private IEnumerator LoginWarning(string content)
     {
         yield return null;
-        App.UIMgr.ShowConfirmationOkCancel("提示", content, false, BasePopupView.PopupView_Type.OK, "确认");
+        App.UIMgr.ShowConfirmationOkCancel("提示", content, false, BasePopupView.PopupView_Type.OK, "确认", string.Empty, null);
     }
 
     /// <summary>
@@ -212,16 +212,16 @@ public class Online360MovieDetailView : BaseView
                 PlayAndDownload(_vo);
                 break;
             case PurchaseResultStatus.MagicBeansInsufficient:
-                App.UIMgr.ShowConfirmationOkCancel("提示", "您的魔豆余额不足，购买失败", false, BasePopupView.PopupView_Type.OK, "确认");
+                App.UIMgr.ShowConfirmationOkCancel("提示", "您的魔豆余额不足，购买失败", false, BasePopupView.PopupView_Type.OK, "确认", string.Empty, null);
                 break;
             case PurchaseResultStatus.MagicTokensInsufficient:
-                App.UIMgr.ShowConfirmationOkCancel("提示", "您的魔币余额不足，购买失败", false, BasePopupView.PopupView_Type.OK, "确认");
+                App.UIMgr.ShowConfirmationOkCancel("提示", "您的魔币余额不足，购买失败", false, BasePopupView.PopupView_Type.OK, "确认", string.Empty, null);
                 break;
             case PurchaseResultStatus.Purchased:
-                App.UIMgr.ShowConfirmationOkCancel("提示", "该资源已订购", false, BasePopupView.PopupView_Type.OK, "确认");
+                App.UIMgr.ShowConfirmationOkCancel("提示", "该资源已订购", false, BasePopupView.PopupView_Type.OK, "确认", string.Empty, null);
                 break;
             case PurchaseResultStatus.Failed:
-                App.UIMgr.ShowConfirmationOkCancel("提示", "购买失败", false, BasePopupView.PopupView_Type.OK, "确认");
+                App.UIMgr.ShowConfirmationOkCancel("提示", "购买失败", false, BasePopupView.PopupView_Type.OK, "确认", string.Empty, null);
                 break;
         }
     }

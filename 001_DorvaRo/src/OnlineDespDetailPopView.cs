@@ -126,7 +126,7 @@ public class OnlineDetailPopCommonAction : BaseViewAction
                 // string.
                 if (((object[])notification.Data).Length < 2)
                 {
-                    Debug.LogError("Parameter need length more than 2");
+                    UnityEngine.Debug.LogError("Parameter need length more than 2");
                     return;
                 }
 

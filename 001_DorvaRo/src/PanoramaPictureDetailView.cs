@@ -80,7 +80,7 @@ public class PanoramaPictureDetailViewAction : BaseViewAction
 
                     // The request data is bound to the view before the Set notification is sent,
                     // so the view can re-request the same item with the same notification later.
-                    App.UIMgr.OpenView(VIEW.PanoramaPictureDetailView).SetBindRequestData(vo, CONSTANT.SetPanoramaPictureDetail, true);
+                    App.UIMgr.OpenView(UIViewName.PanoramaPictureDetailView).SetBindRequestData(vo, CONSTANT.SetPanoramaPictureDetail, true);
                     if (_view == null)
                     {
                         _view = (PanoramaPictureDetailView)ViewComponent;
@@ -110,7 +110,7 @@ public class PanoramaPictureDetailViewAction : BaseViewAction
                             }
                             else
                             {
-                                Debug.LogError("url = " + vo.url.contents + ", vo.data == null || vo.data.landscape_url == null ");
+                                UnityEngine.Debug.LogError("url = " + vo.url.contents + ", vo.data == null || vo.data.landscape_url == null ");
                             }
                         }
                         

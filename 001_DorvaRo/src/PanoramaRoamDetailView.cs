@@ -1,6 +1,6 @@
 using DorvaRo;
 using Horizon;
-using Services;
+using static Services;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -125,7 +125,7 @@ public class PanoramaRoamDetailViewAction : BaseViewAction
                 {
                     var vo = (CommonListItemVO)((object[])notification.Data)[0];
 
-                    App.UIMgr.OpenView(VIEW.PanoramaRoamDetailView).SetBindRequestData(vo, CONSTANT.SetPanoramaRoamDetailData, true);
+                    App.UIMgr.OpenView(UIViewName.PanoramaRoamDetailView).SetBindRequestData(vo, CONSTANT.SetPanoramaRoamDetailData, true);
                     if (_view == null)
                     {
                         _view = (PanoramaRoamDetailView)ViewComponent;
@@ -151,7 +151,7 @@ public class PanoramaRoamDetailViewAction : BaseViewAction
                             }
                             else
                             {
-                                Debug.LogError("url = " + vo.url.contents + ", vo.data == null || vo.data.landscape_url == null ");
+                                UnityEngine.Debug.LogError("url = " + vo.url.contents + ", vo.data == null || vo.data.landscape_url == null ");
                             }
                         }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DorvaRo;
-using DorvaRo.ComponentModel;
 
 /// <summary>
 /// Shows and hides the gaze back button of the picture viewer.

@@ -111,7 +111,7 @@ public class PopFirewareUpdateViewAction : BaseViewAction
         switch (notification.Name)
         {
             case CONSTANT.OpenPopFirewareUpdateView:
-                if (App.UIMgr.IsViewShow("PopFirewareUpdateView") == false)
+                if (App.UIMgr.GetInScenePopup("PopFirewareUpdateView") == null)
                 {
                     App.UIMgr.OpenPopup("PopFirewareUpdateView");
                 }
@@ -213,7 +213,7 @@ public class PopFirewareUpdateViewAction : BaseViewAction
                 {
                     // The first progress message opens the popup and starts polling; later ones
                     // only update the text.
-                    if (App.UIMgr.IsViewShow("PopFirewareUpdateView") == false)
+                    if (App.UIMgr.GetInScenePopup("PopFirewareUpdateView") == null)
                     {
                         App.UIMgr.OpenPopup("PopFirewareUpdateView");
                         if (_view == null)

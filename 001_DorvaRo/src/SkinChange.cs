@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Mogo.Util;
 using UnityEngine;
 using DG.Tweening;
 using DorvaRo;

@@ -35,13 +35,12 @@ public class TopicPopView : BaseView
         CheckIsActive(leftBtn);
         CheckIsActive(rightBtn);
 
-        // With a single image only the left arrow is hidden, because the else-if skips the
-        // right-arrow check when index is 0.
+        // With a single image both arrows are hidden.
         if (index == 0)
         {
             leftBtn.SetActive(false);
         }
-        else if (index == urlList.Count - 1)
+        if (index == urlList.Count - 1)
         {
             rightBtn.SetActive(false);
         }

@@ -7,13 +7,13 @@ using DorvaRo;
 /// <summary>
 /// EventRegister helpfull mobile pure class
 /// </summary>
-[Horizon.Serializable]
+[System.Serializable]
 public class UIBFButtonEventRegister : MonoBehaviour {
 	public string eventMessage = string.Empty;
 	[SerializeField]
 	public List<string> _moreEventMessageList = new List<string>();
 
-    private static Action<object> callBack;
+    private static System.Action<object> callBack;
     
     public void Awake()
     {
@@ -32,7 +32,7 @@ public class UIBFButtonEventRegister : MonoBehaviour {
 			return;
 	    BFButton go = gameObject.GetComponent<BFButton> ();
 		if (go == null) {
-		    Debug.LogError("This scipt need BFButton attach at the same time ont same gameobject !");
+		    UnityEngine.Debug.LogError("This scipt need BFButton attach at the same time ont same gameobject !");
 			return ;
 		}
 

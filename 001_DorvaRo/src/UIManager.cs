@@ -5,9 +5,7 @@ using UnityEngine;
 using DG.Tweening;
 using Horizon;
 using DorvaRo;
-using TextureResource = Horizon.Resource.TextureResource;
 using System.Linq;
-using BFProtocol;
 using Debug = UnityEngine.Debug;
 
 /// <summary>
@@ -455,6 +453,7 @@ public class UIManager : MonoBehaviour, IBaseEventAction
         if (!_sectionDict.ContainsKey(name))
         {
             Debug.LogError(name + " not contain BFUIPanel");
+            return null;
         }
 
         ViewInfo info = _sectionDict[name];
@@ -1132,8 +1131,8 @@ public class UIManager : MonoBehaviour, IBaseEventAction
                                 if (!viewBindData.isMutexVerticalData)
                                 {
                                     DebugHelper.Log("----Bind Data : " + info1.viewName + " ViewBindData - " + viewBindData.NotifyMessage + ", Data-" + viewBindData.Data);
+                                    App.Notifier.SendNotification(viewBindData.NotifyMessage, viewBindData.Data);
                                 }
-                                App.Notifier.SendNotification(viewBindData.NotifyMessage, viewBindData.Data);
                             }
                         }
                     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleFramework;
 using DorvaRo;
 using System.Collections;
 
@@ -407,7 +406,7 @@ public class VerticalVersionRedirectCenterAction : BaseViewAction
                     _localData = new LocalVideoVO(localData, videoViewparam);
 
                     // The 4K lock is cleared only when is4k is exactly "1".
-                    if (!string.IsNullOrEmpty(cData.local.is4k) && cData.local.is4k.Equals("1")) PlayViewDataController.Instance.IsLock4K = false;
+                    if (!string.IsNullOrEmpty(cData.local.is4k) && cData.local.is4k.Equals("1")) Singleton<PlayViewDataController>.Instance.IsLock4K = false;
 
                     // Opening is queued onto the main thread because Unity UI may only be touched
                     // there.

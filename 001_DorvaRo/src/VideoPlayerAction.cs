@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Horizon;
-using Services;
+using static Services;
 
 /// <summary>
 /// video player action.

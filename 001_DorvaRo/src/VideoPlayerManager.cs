@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AlvoMex;
-using AlvoMex.UnityInput;
 
 public class VideoPlayerManager : MonoBehaviour {
     private const float SwitchDruration = 1.3f;

@@ -7,7 +7,6 @@ using DorvaRo;
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using EasyMobile;
 
 public class VideoPlayerView : BaseView
 {
@@ -188,7 +187,7 @@ public class VideoPlayerView : BaseView
 		}
         OnSceneChange (m_curTheater);
 
-		if (BFMJVRHeadManager.Instance.IsAlrolia5Glasses()) {
+		if (BFMJVRHeadManager.Instance.IsMojing5Glasses()) {
 			updateZoomValue(1.2f);
 		}
     }
@@ -767,8 +766,8 @@ public class VideoPlayerView : BaseView
 
 	private void OnNetworkChange(NetworkType type)
     {
-		// Network changes are ignored for VideoPlayType.Video.
-		if (m_videoPlayMgr.CurVideoType == VideoPlayType.Video) {
+		// Network changes are ignored for local videos.
+		if (m_videoPlayMgr.CurVideoType == OLVideoPlayerManager.VIDEO_TYPE.PlayLocalVideo) {
 			return;
 		}
         DebugHelper.Log(">Network : "+type);

@@ -239,7 +239,7 @@ namespace UnityEngine
         static readonly object gate = new object();
         static readonly Dictionary<object, IntPtr> handles = new Dictionary<object, IntPtr>(ReferenceEqualityComparer.Instance);
         static readonly Dictionary<IntPtr, object> objects = new Dictionary<IntPtr, object>();
-        static long lastHandle;
+        static long lastHandle = 0x100000; // above the ids the native surface stand-in hands out
 
         public static Type FindClass(string className)
         {

@@ -26,10 +26,10 @@ namespace AlvoMex
             // of 2.
             StormPlayer = createPlayer.CallStatic<AndroidJavaObject>("createPlayer", AndroidUtility.Current(), 2);
 
-            BraneTroCommon.Log("BFCPUPlayer");
+            BFPlayerCommon.Log("BFCPUPlayer");
 
             StormPlayer.Call("setListener", listener);
-            BraneTroCommon.Log("setListener");            
+            BFPlayerCommon.Log("setListener");            
         }
 
         private void Call_Destroy()
@@ -37,13 +37,13 @@ namespace AlvoMex
             if (StormPlayer == null)
                 return;
 
-            BraneTroCommon.Log("DestoryPlayer");
+            BFPlayerCommon.Log("DestoryPlayer");
 
             // Plugin event 102 is only sent when a texture was set up for this playback.
             if (_IsInitTexture)
             {
                 GL.IssuePluginEvent(102);
-                BraneTroCommon.Log("GL.IssuePluginEvent(102)");
+                BFPlayerCommon.Log("GL.IssuePluginEvent(102)");
             }
             StormPlayer.Call("release");
             // Every other call checks this for null, so Stop and Destroy can be called more than
@@ -54,7 +54,7 @@ namespace AlvoMex
         private void Call_Load(string path, int startTime)
         {
             bool bSucc = StormPlayer.Call<bool>("setVideoPath", path, startTime);
-            BraneTroCommon.Log("can play? " + bSucc);
+            BFPlayerCommon.Log("can play? " + bSucc);
             if (!bSucc)
             {
                 // A failed load uses error code 0, so listeners can tell it apart from an error
@@ -71,36 +71,36 @@ namespace AlvoMex
             GL.IssuePluginEvent(100);
             TextureWidth = GetVideoWidth();
             TextureHeight = GetVideoHeight();
-            BraneTroCommon.Log(" TextureWidth " + TextureWidth + " TextureHeight " + TextureHeight);
+            BFPlayerCommon.Log(" TextureWidth " + TextureWidth + " TextureHeight " + TextureHeight);
             StartCoroutine("RealStartPlay");
         }
 
         protected virtual IEnumerator RealStartPlay()
         {
-            BraneTroCommon.Log(" Real Start Play");
+            BFPlayerCommon.Log(" Real Start Play");
             if (!_IsInitTexture)
             {
                 _IsInitTexture = true;
                 // The previous texture is kept in VideoTextureDump until the first frame arrives,
                 // so the screen doesn't show a destroyed texture in the meantime. Any older kept
                 // texture is destroyed first.
-                if (BraneTroManager.VideoTextureDump != null)
+                if (BFPlayerManager.VideoTextureDump != null)
                 {
-                    Destroy(BraneTroManager.VideoTextureDump);
-                    BraneTroManager.VideoTextureDump = null;
+                    Destroy(BFPlayerManager.VideoTextureDump);
+                    BFPlayerManager.VideoTextureDump = null;
                 }
-                BraneTroManager.VideoTextureDump = _VideoTexture;
+                BFPlayerManager.VideoTextureDump = _VideoTexture;
 
                 _VideoTexture = new Texture2D(TextureWidth, TextureHeight, TextureFormat.ARGB32, false);
                 _VideoTexture.Apply();
             }
             System.IntPtr androidSurface = GALVETIX_Media_Surface(_VideoTexture.GetNativeTexturePtr(), TextureWidth, TextureHeight);
 
-            // androidSurface is never reassigned inside this loop, so a zero result from the
-            // native call makes the coroutine yield every frame from then on.
+            // A zero result means no surface yet: asked again every frame until one comes.
             while (androidSurface == System.IntPtr.Zero)
             {
                 yield return 0;
+                androidSurface = GALVETIX_Media_Surface(_VideoTexture.GetNativeTexturePtr(), TextureWidth, TextureHeight);
             }
             // setSurface is called through raw JNI because the Surface comes as a native jobject
             // pointer, not as an AndroidJavaObject.
@@ -108,9 +108,9 @@ namespace AlvoMex
             jvalue[] parms = new jvalue[1];
             parms[0] = new jvalue();
             parms[0].l = androidSurface;
-            BraneTroCommon.Log("setSurface");
+            BFPlayerCommon.Log("setSurface");
             AndroidJNI.CallVoidMethod(StormPlayer.GetRawObject(),setSurfaceMethodId, parms);
-            BraneTroCommon.Log("init succeed");
+            BFPlayerCommon.Log("init succeed");
             GL.IssuePluginEvent(104);
             StartCoroutine("CallPluginAtEndOfFrames");
             StartCoroutine("OnFirstFrameUpdate");
@@ -198,7 +198,7 @@ namespace AlvoMex
                 return 0;
             // The width and height getters call the native player twice, once for the log and once
             // for the return value.
-            BraneTroCommon.Log("GetVideoWidth" + StormPlayer.Call<int>("getVideoWidth"));
+            BFPlayerCommon.Log("GetVideoWidth" + StormPlayer.Call<int>("getVideoWidth"));
             return StormPlayer.Call<int>("getVideoWidth");
         }
 
@@ -206,7 +206,7 @@ namespace AlvoMex
         {
             if (StormPlayer == null)
                 return 0;
-            BraneTroCommon.Log("GetVideoHeight" + StormPlayer.Call<int>("getVideoHeight"));
+            BFPlayerCommon.Log("GetVideoHeight" + StormPlayer.Call<int>("getVideoHeight"));
             return StormPlayer.Call<int>("getVideoHeight");
         }
 
@@ -268,7 +268,7 @@ namespace AlvoMex
             {
                 string strRoundId = _roundId.ToString();
                 StormPlayer.Call("setVideoID", strRoundId);
-                BraneTroCommon.Log(">setVideoID: " + strRoundId);
+                BFPlayerCommon.Log(">setVideoID: " + strRoundId);
             }
         }
 
@@ -337,7 +337,7 @@ namespace AlvoMex
             yield return new WaitForSeconds(0.5f);
             if (!_IsFirstFrameReady)
             {                
-                BraneTroCommon.Log("OnFirstFrameReady");
+                BFPlayerCommon.Log("OnFirstFrameReady");
                 if (OnVideoFirstFrameReadyCallBack != null)
                     OnVideoFirstFrameReadyCallBack();
                 if (BFScreenManager.CurrentScreen != null)
@@ -349,10 +349,10 @@ namespace AlvoMex
                 // the new one.
                 _IsFirstFrameReady = true;
 
-                if (BraneTroManager.VideoTextureDump != null)
+                if (BFPlayerManager.VideoTextureDump != null)
                 {
-                    Destroy(BraneTroManager.VideoTextureDump);
-                    BraneTroManager.VideoTextureDump = null;
+                    Destroy(BFPlayerManager.VideoTextureDump);
+                    BFPlayerManager.VideoTextureDump = null;
                 } 
             } 
         }

@@ -17,9 +17,9 @@ namespace AlvoMex
 
             // Type 1 is passed to createPlayer here.
             StormPlayer = createPlayer.CallStatic<AndroidJavaObject>("createPlayer", AndroidUtility.Current(), 1);
-            BraneTroCommon.Log("BFGPUPlayer");
+            BFPlayerCommon.Log("BFGPUPlayer");
             StormPlayer.Call("setListener", listener);
-            BraneTroCommon.Log("setListener");
+            BFPlayerCommon.Log("setListener");
             SetVideoId();
 
         }
@@ -29,7 +29,7 @@ namespace AlvoMex
             {
                 string strRoundId = _roundId.ToString();
                 StormPlayer.Call("setVideoID", strRoundId);
-                BraneTroCommon.Log(">setVideoID: " + strRoundId);
+                BFPlayerCommon.Log(">setVideoID: " + strRoundId);
             }
         }
     }

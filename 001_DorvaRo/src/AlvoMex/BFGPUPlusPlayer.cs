@@ -17,9 +17,9 @@ namespace AlvoMex
             AndroidJavaClass createPlayer = new AndroidJavaClass("com.storm.smart.play.call.PlayerWithoutSurfaceFactory");
 
             StormPlayer = createPlayer.CallStatic<AndroidJavaObject>("createPlayer", AndroidUtility.Current(), 3);
-            BraneTroCommon.Log("BFGPUPlusPlayer");
+            BFPlayerCommon.Log("BFGPUPlusPlayer");
             StormPlayer.Call("setListener", listener);
-            BraneTroCommon.Log("setListener");
+            BFPlayerCommon.Log("setListener");
             SetVideoId();
 
         }
@@ -30,16 +30,16 @@ namespace AlvoMex
         /// </summary>
         protected new virtual IEnumerator RealStartPlay()
         {
-            BraneTroCommon.Log(" Real Start Play");
+            BFPlayerCommon.Log(" Real Start Play");
             if (!_IsInitTexture)
             {
                 _IsInitTexture = true;
-                if (BraneTroManager.VideoTextureDump != null)
+                if (BFPlayerManager.VideoTextureDump != null)
                 {
-                    Destroy(BraneTroManager.VideoTextureDump);
-                    BraneTroManager.VideoTextureDump = null;
+                    Destroy(BFPlayerManager.VideoTextureDump);
+                    BFPlayerManager.VideoTextureDump = null;
                 }
-                BraneTroManager.VideoTextureDump = _VideoTexture;
+                BFPlayerManager.VideoTextureDump = _VideoTexture;
 
                 _VideoTexture = new Texture2D(TextureWidth, TextureHeight, TextureFormat.ARGB32, false);
                 _VideoTexture.Apply();
@@ -49,14 +49,15 @@ namespace AlvoMex
             while (androidSurface == System.IntPtr.Zero)
             {
                 yield return 0;
+                androidSurface = GALVETIX_Media_Surface(_VideoTexture.GetNativeTexturePtr(), TextureWidth, TextureHeight);
             }
             System.IntPtr setSurfaceMethodId = AndroidJNI.GetMethodID(StormPlayer.GetRawClass(), "setSurface", "(Landroid/view/Surface;)V");
             jvalue[] parms = new jvalue[1];
             parms[0] = new jvalue();
             parms[0].l = androidSurface;
-            BraneTroCommon.Log("setSurface");
+            BFPlayerCommon.Log("setSurface");
             AndroidJNI.CallVoidMethod(StormPlayer.GetRawObject(), setSurfaceMethodId, parms);
-            BraneTroCommon.Log("init succeed");
+            BFPlayerCommon.Log("init succeed");
             // Unlike the base version, plugin event 104 is not sent here and a pending pause is
             // not checked, so autostart also resumes a paused player.
             StartCoroutine("CallPluginAtEndOfFrames");
@@ -70,7 +71,7 @@ namespace AlvoMex
             {
                 string strRoundId = _roundId.ToString();
                 StormPlayer.Call("setVideoID", strRoundId);
-                BraneTroCommon.Log(">setVideoID: " + strRoundId);
+                BFPlayerCommon.Log(">setVideoID: " + strRoundId);
             }
         }
     }

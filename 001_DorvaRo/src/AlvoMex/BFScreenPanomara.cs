@@ -1,6 +1,5 @@
 using UnityEngine;
 using DorvaRo;
-using DorvaRo.VideoPlay;
 
 namespace AlvoMex
 {
@@ -67,9 +66,9 @@ namespace AlvoMex
         public override void SetPlayMode(Video3DType v3dType)
         {
             // The play-view controller's Video3DType, when present, overrides the argument.
-            if (PlayViewDataController.Instance.VideoParameter != null)
+            if (Singleton<PlayViewDataController>.Instance.VideoParameter != null)
             {
-                _Is3D = PlayViewDataController.Instance.VideoParameter.Video3DType;
+                _Is3D = Singleton<PlayViewDataController>.Instance.VideoParameter.Video3DType;
             }
             else
             {

@@ -74,7 +74,7 @@ namespace AlvoMex
                 return;
             }
 
-            BraneTroCommon.Log("out screen SetTexture");
+            BFPlayerCommon.Log("out screen SetTexture");
             base.SetTexture(tx);
             m_LeftImg.material.mainTexture = tx;
             m_RightImg.material.mainTexture = tx;
@@ -205,7 +205,7 @@ namespace AlvoMex
             float offX = Mathf.Clamp(1 - swidth / _MaxSize.x, 0f, 1f) * 0.5f;
             float offY = Mathf.Clamp(1 - sheight / _MaxSize.y, 0f, 1f) * 0.5f;
 
-            BraneTroCommon.Log("iWidth" + swidth + " iHeight" + sheight);
+            BFPlayerCommon.Log("iWidth" + swidth + " iHeight" + sheight);
             m_LeftImg.material.SetFloat("_UOffset", offX);
             m_LeftImg.material.SetFloat("_VOffset", offY);
             m_RightImg.material.SetFloat("_UOffset", offX);

@@ -22,7 +22,7 @@ namespace AlvoMex
 
         public virtual void onPrepared(AndroidJavaObject stormPlayer)
         {
-            BraneTroCommon.Log("onPrepared base");
+            BFPlayerCommon.Log("onPrepared base");
 
             // The READY state is expected to lead the player to OnReady, which creates the texture
             // and starts playback.
@@ -31,13 +31,13 @@ namespace AlvoMex
 
         public virtual void onCompletion(AndroidJavaObject stormPlayer)
         {
-            BraneTroCommon.Log("onCompletion base");
+            BFPlayerCommon.Log("onCompletion base");
             braneTro.CurrentState = IBPlayer.MEDIAPLAYER_STATE.END;
         }
 
         public virtual void onError(AndroidJavaObject stormPlayer, int What)
         {
-            BraneTroCommon.Log("onError " + What);
+            BFPlayerCommon.Log("onError " + What);
 
             braneTro.ErrorCode = What;
             braneTro.CurrentState = IBPlayer.MEDIAPLAYER_STATE.ERROR;
@@ -50,7 +50,7 @@ namespace AlvoMex
 
         public virtual void onInfo(AndroidJavaObject stormPlayer, int what, System.Object extra)
         {
-            BraneTroCommon.Log("OnInfo: what:" + what + " extra:" + extra);
+            BFPlayerCommon.Log("OnInfo: what:" + what + " extra:" + extra);
             // All codes fall through to braneTro.OnInfo. The switch itself handles nothing.
             switch (what)
             {

@@ -2,8 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using UI;
-using AppRoot;
 
 namespace DorvaRo
 {

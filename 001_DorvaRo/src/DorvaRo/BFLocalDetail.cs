@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BFPlayer;
-using Horizon.XLua;
 using UnityEngine;
 using UnityEngine.UI;
 using Horizon.Resource;
-using Horizon.CSV;
 
 namespace DorvaRo
 {
@@ -504,7 +501,7 @@ namespace DorvaRo
 					if (_currentPageList [i].imagePath == "FlyScreenDevicesimagePath") {
 						_canBeback = true;
 						FlyScreenDeviceList.CurrentDeviceIP = this._currentPageList [i].ipport;
-						Services.LocalService.GetDeviceResources (_currentPageList [i].resID);
+						Services.LocalService.GetDeviceResources (_currentPageList [i].resID, true);
 					}else if (_currentPageList [i].is_Dir=="True"){
 						_canBeback = true;
 						_currentFolderPath=_currentPageList [i].uri;
@@ -572,7 +569,7 @@ namespace DorvaRo
 					info = "   是否要取消下载该文件？";
 				App.UIMgr.ShowConfirmationOkCancel("提示", info, false, BasePopupView.PopupView_Type.OK_CANCEL, string.Empty, string.Empty, delegate(BasePopupView.CALLBACK_BUTTON type, object obj)
 				                                   {
-					if (type == BasePopupView.CALLBACK_BUTTON.BUTTON_CALLBACK_OK)
+					if (type == BasePopupView.CALLBACK_BUTTON.OK)
 					{
 						int index = items.IndexOf(p);
 						if (localType == LocalType.local)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Horizon.Resource;
-using Alrolia;
 
 namespace DorvaRo
 {

@@ -1,5 +1,4 @@
 using Horizon;
-using Horizon.ClickSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using DorvaRo;

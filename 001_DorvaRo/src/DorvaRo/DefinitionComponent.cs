@@ -8,13 +8,10 @@ using System.Linq;
 
 
 
-using Velnelor.Mojing;
 
-using Velnelor.Mojing.Unity;
 
 using AlvoMex;
 
-using Horizon.UI;
 
 using UnityEngine;
 
@@ -24,7 +21,7 @@ using Unitycoding;
 
 using Object = UnityEngine.Object;
 
-using Services;
+using static Services;
 
 
 

@@ -2,6 +2,7 @@ using System;
 using Horizon;
 using System.Collections.Generic;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using DorvaRo;
 namespace DorvaRo
 {

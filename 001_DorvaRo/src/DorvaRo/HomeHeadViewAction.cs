@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DorvaRo.Services;
 using UnityEngine;
 
 namespace DorvaRo

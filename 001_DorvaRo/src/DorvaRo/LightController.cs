@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Horizon;
-using Horizon.ClickSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using LitJSON;
 using DorvaRo;
 
 namespace DorvaRo

@@ -6,6 +6,7 @@ using DorvaRo;
 using Horizon;
 using UnityEngine.UI;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 #endregion
 

@@ -754,7 +754,7 @@ namespace DorvaRo
         {
             if (type == BasePopupView.CALLBACK_BUTTON.OK)
             {
-                PlayViewDataController.Instance.IsLock4K = false;
+                Singleton<PlayViewDataController>.Instance.IsLock4K = false;
                 App.Notifier.SendNotification("OpenPanoramaVideoPlayView", tempObj);
             }
 

@@ -3,7 +3,7 @@ using System.Security.Cryptography;
 using System.IO;
 using UnityEngine;
 using Horizon.Resource;
-using Services;
+using static Services;
 
 namespace DorvaRo
 {

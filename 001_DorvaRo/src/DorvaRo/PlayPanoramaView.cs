@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Services;
 using UnityEngine;
 using UnityEngine.UI;
 using AlvoMex;
@@ -517,7 +516,7 @@ namespace DorvaRo
 					_videoPlayerManager._rightmesh.transform.localEulerAngles = new Vector3(0, 0, 0);
 				}
 
-				VideoPlayParam extra = null;
+				VideoViewparam extra = null;
 				LocalData localData = null;
 
 				if (notificationData.Data[0] is LocalVideoVO)
@@ -1372,7 +1371,7 @@ namespace DorvaRo
 			{
 				transform.GetComponentsInParent<PanoFollow>(true)[0].SetEnable(true);
 			}
-			if (type == BasePopupView.CALLBACK_BUTTON.BUTTON_OK)
+			if (type == BasePopupView.CALLBACK_BUTTON.OK)
 			{
 				Singleton<PlayViewDataController>.Instance.IsLock4K = false;
 				App.Notifier.SendNotification("OpenPanoramaVideoPlayView", tempObj);

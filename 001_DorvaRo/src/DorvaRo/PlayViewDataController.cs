@@ -1,8 +1,6 @@
 using System;
-using Horizon;
 using DorvaRo;
 using UnityEngine;
-using OLVideoPlayer;
 using AlvoMex;
 
 namespace DorvaRo

@@ -3,9 +3,6 @@ using Horizon;
 using DorvaRo;
 using UnityEngine;
 
-using Services;
-using MiniJSON;
-using LitJSON;
 
 namespace DorvaRo
 {

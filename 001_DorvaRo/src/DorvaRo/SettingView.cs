@@ -1,5 +1,4 @@
 using System.Linq;
-using com.bf.mgs.sdk;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Mojing;
-using com.bf.mgs.sdk;
 using UnityEngine;
 using UnityEngine.UI;
 

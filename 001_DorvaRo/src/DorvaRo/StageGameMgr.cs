@@ -1,13 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using DorvaRo.GameData;
 using UnityEngine;
 using Horizon.Resource;
 using Horizon;
-using Horizon.GameEntity;
 using DorvaRo;
-using Horizon.GameEntity.Client;
-using Horizon.Network;
 using System;
 namespace DorvaRo {
     /// <summary>

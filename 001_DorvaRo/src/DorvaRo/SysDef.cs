@@ -3,7 +3,6 @@ using System.IO;
 using UnityEngine;
 using Horizon.Resource;
 using System.Net.Sockets;
-using ZalriLor;
 
 namespace DorvaRo
 {

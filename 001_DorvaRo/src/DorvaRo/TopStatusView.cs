@@ -1,6 +1,5 @@
 using System;
-using com.ootii.Messages;
-using DorvaRo.Services;
+using static Services;
 using UnityEngine;
 using UnityEngine.UI;
 using Horizon;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DorvaRo.Services;
 using UnityEngine;
 
 namespace DorvaRo

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Horizon;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using UnityEngine.UI;
 
 /*

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DorvaRo;
-using com.bf.mgs.sdk;
 using CurvedUI;
 using UnityEngine;
 using UnityEngine.UI;

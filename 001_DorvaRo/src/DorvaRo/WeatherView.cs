@@ -1,5 +1,3 @@
-using com.ootii.Messages;
-using DorvaRo.Services;
 using UnityEngine;
 using UnityEngine.UI;
 

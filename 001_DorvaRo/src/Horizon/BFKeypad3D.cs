@@ -510,7 +510,7 @@ namespace Horizon
         public void SelectKeyBtn(BFButton btn)
         {
 			_InputPlaceholder.text = string.Empty;
-            Event e = new Event();
+            UnityEngine.Event e = new UnityEngine.Event();
             if (btn.name == "delete")
             {
                 e.keyCode = KeyCode.Backspace;
@@ -634,9 +634,9 @@ namespace Horizon
                     }
                     else
                     {
-                        // Uses the last five characters of the committed text for association.
-                        // That text may still contain cursor-mark markup.
-                        var tmpStr = m_RegisterInputText.text.Substring(Mathf.Clamp(m_RegisterInputText.text.Length - 5, 0, m_RegisterInputText.text.Length));
+                        // Uses the last five characters of the committed text, without the cursor mark, for association.
+                        var tmpText = m_RegisterInputText.text.Replace(commonColor, string.Empty);
+                        var tmpStr = tmpText.Substring(Mathf.Clamp(tmpText.Length - 5, 0, tmpText.Length));
                         _currentGetWordsList = AlveRa.SogouInput.Associate(tmpStr);
                     }
                     

@@ -16,8 +16,7 @@ namespace ICode.Actions.UnityNetworking
 		{
 			base.OnEnter();
 			
-			// Reset clears the handlers together with the rest of the server state.
-			NetworkServer.Reset();
+			NetworkServer.ClearHandlers();
 			
 			Finish();
 		}

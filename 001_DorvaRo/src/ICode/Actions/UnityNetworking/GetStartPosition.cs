@@ -31,7 +31,7 @@ namespace ICode.Actions.UnityNetworking
 			// Position is left unchanged when no start position exists.
 			if (t!=null)
 			{
-				position=t.position;
+				position.Value=t.position;
 			}
 		
 			Finish();

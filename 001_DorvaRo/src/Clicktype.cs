@@ -1,0 +1,8 @@
+/// <summary>
+/// Values of the "clicktype" report key. The report sends the name (ToString), not the number.
+/// </summary>
+public enum Clicktype
+{
+    IDOK,
+    unlocked,
+}
