@@ -4,18 +4,38 @@ using System.IO;
 using Horizon;
 using UnityEngine;
 
-// The engine's part of the start: the scene objects the program looks up by name, the first
-// resume, and frames until the resource start-up has finished and the first view is asked for.
+// The engine's part of the start: the scene objects the program looks up, the first resume, and
+// frames until the resource start-up has finished and the first view is asked for.
 public static class Program
 {
-    public class FirstViewWatch : IBaseEventAction
+    class FirstViewWatch : IBaseEventAction
     {
         public bool seen;
         public void HandleNotification(NotificationData notification) { seen = true; }
         public List<string> ListNotificationString() { return null; }
     }
 
-    public static GameObject CreateScene()
+    // the repository folder, found above the running program
+    public static string Repo()
+    {
+        string repo = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(repo, "001_DorvaRo")))
+            repo = Path.GetDirectoryName(repo);
+        return repo;
+    }
+
+    // the engine's paths and platform, and the device's server setting
+    public static void SetUp(string work, string serverUrl)
+    {
+        Environment.SetEnvironmentVariable("HORIZON_SERVER_URL", serverUrl);
+        Application.platform = RuntimePlatform.Android;
+        Application.persistentDataPath = Path.Combine(work, "persistent");
+        Application.streamingAssetsPath = Path.Combine(Repo(), "001_DorvaRo", "StreamingAssets");
+        Directory.CreateDirectory(Application.persistentDataPath);
+    }
+
+    // the scene objects that the start looks up by name or type
+    public static void CreateScene()
     {
         new GameObject("ApplicationEnter").AddComponent<ApplicationEnter>();
         GameObject main = new GameObject("Main");
@@ -28,46 +48,41 @@ public static class Program
         GameObject canvas = new GameObject("MainCanvas");
         new GameObject("Root").transform.SetParent(canvas.transform);
         new GameObject("PopRoot").transform.SetParent(canvas.transform);
-        return main;
+    }
+
+    // frames and resumes until the first view is asked for; false when it is not within maxFrames
+    public static bool RunStart(int maxFrames)
+    {
+        EngineHost.Step();
+        EngineHost.Pause(true);
+        EngineHost.Pause(false);   // the first resume adds Main, which starts the App
+        EngineHost.Step();
+        FirstViewWatch watch = new FirstViewWatch();
+        App.Notifier.RegisterObserver("RecevieVerticalVersionRedirectMsg", watch);
+        EngineHost.Pause(true);
+        EngineHost.Pause(false);   // the resume that runs the resource start-up
+        for (int frame = 0; frame < maxFrames && !watch.seen; frame++)
+        {
+            EngineHost.Step();
+            System.Threading.Thread.Sleep(1);
+        }
+        return watch.seen;
     }
 
     public static int Main(string[] args)
     {
         string work = Path.GetFullPath(args.Length > 0 ? args[0] : "run");
-        string repo = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(repo, "001_DorvaRo")))
-            repo = Path.GetDirectoryName(repo);
-
-        // the content server stand-in on 127.0.0.1, and the device's server setting pointing at it
-        using (ContentServer.FileServer server = new ContentServer.FileServer(Path.Combine(repo, "stubs", "ContentServer", "content")))
+        using (ContentServer.FileServer server = new ContentServer.FileServer(Path.Combine(Repo(), "stubs", "ContentServer", "content")))
         {
-            Environment.SetEnvironmentVariable("HORIZON_SERVER_URL", server.Url);
-            Application.platform = RuntimePlatform.Android;
-            Application.persistentDataPath = Path.Combine(work, "persistent");
-            Application.streamingAssetsPath = Path.Combine(repo, "001_DorvaRo", "StreamingAssets");
-            Directory.CreateDirectory(Application.persistentDataPath);
             Console.WriteLine("content server: " + server.Url);
-
+            SetUp(work, server.Url);
             CreateScene();
-            EngineHost.Step();
-            EngineHost.Pause(true);
-            EngineHost.Pause(false);   // the first resume adds Main, which starts the App
-            EngineHost.Step();
-            FirstViewWatch watch = new FirstViewWatch();
-            App.Notifier.RegisterObserver("RecevieVerticalVersionRedirectMsg", watch);
-            EngineHost.Pause(true);
-            EngineHost.Pause(false);   // the resume that runs the resource start-up
-
-            for (int frame = 0; frame < 3000 && !watch.seen; frame++)
-            {
-                EngineHost.Step();
-                System.Threading.Thread.Sleep(1);
-            }
-            Console.WriteLine(watch.seen
+            bool started = RunStart(3000);
+            Console.WriteLine(started
                 ? "resource start-up finished (ResMgr ready: " + App.ResMgr.IsReady + "); first view asked for"
                 : "resource start-up did not finish");
             EngineHost.Quit();
-            return watch.seen ? 0 : 1;
+            return started ? 0 : 1;
         }
     }
 }
