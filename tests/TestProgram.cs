@@ -31,6 +31,8 @@ public static class TestProgram
         Work = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
         Server = new ContentServer.FileServer(contentFolder ?? Path.Combine(Program.Repo(), "stubs", "ContentServer", "content"));
         Program.SetUp(Work, Server.Url);
+        // a device that has just started: its page hierarchy not yet read
+        Android.Device.UnityPublicBusiness.OrientationMode = true;
     }
 
     // frames until the condition holds, false after maxFrames
