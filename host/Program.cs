@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Horizon;
 using UnityEngine;
 
@@ -43,11 +44,15 @@ public static class Program
         main.AddComponent<DorvaRo.GraphicController>().sphereRenderer = new GameObject("Sphere").AddComponent<MeshRenderer>();
         main.AddComponent<MainCacheRoot>()._headControl = new GameObject("HeadCtrl");
         main.SetActive(true);
-        new GameObject("SkinBackground").AddComponent<SkinManager>();
+        GameObject skin = new GameObject("SkinBackground");
+        skin.SetActive(false);
+        MeshRenderer sphere = skin.AddComponent<MeshRenderer>();
+        typeof(SkinManager).GetField("meshRenderer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(skin.AddComponent<SkinManager>(), sphere);
+        skin.SetActive(true);
         new GameObject("InputManager").AddComponent<GALVETIXInputManager>();
         GameObject canvas = new GameObject("MainCanvas");
-        new GameObject("Root").transform.SetParent(canvas.transform);
-        new GameObject("PopRoot").transform.SetParent(canvas.transform);
+        new GameObject("Root", typeof(RectTransform)).transform.SetParent(canvas.transform);
+        new GameObject("PopRoot", typeof(RectTransform)).transform.SetParent(canvas.transform);
     }
 
     // frames and resumes until the first view is asked for; false when it is not within maxFrames

@@ -25,6 +25,8 @@ public static class TestProgram
     // the engine and the folders only, for tests that start parts by hand
     public static void Prepare(string contentFolder = null)
     {
+        // downloads, unpacking and the server stand-in all take pool threads: have enough at hand
+        System.Threading.ThreadPool.SetMinThreads(32, 32);
         EngineHost.Reset();
         if (Server != null)
             Server.Dispose();

@@ -260,6 +260,7 @@ public class App {
 		game = new DorvaRo.Game ();
 		game.Start ();
 		persistentManager = new ClientDataManager ();
+		StartCoroutine (EnterGame ());   // the client data (the device quality profile) is read at start
 		otaUITextureManager = new OTAUITextureManager ();
 		Services.PublicService.SendAndroidProxyToAndroid ();
 	}

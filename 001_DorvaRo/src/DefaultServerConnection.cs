@@ -428,7 +428,7 @@ public class DefaultServerConnection : MonoBehaviour
 			// The loading screen is hidden before the body is handled, whatever the outcome.
 			showScreenLoading(false, true);
 		}
-		string url_with_query_string = url + "?" + query_string;
+		string url_with_query_string = www.url;
 		if (requestDic.ContainsKey(url_with_query_string))
 		{
 			requestDic.Remove(url_with_query_string);

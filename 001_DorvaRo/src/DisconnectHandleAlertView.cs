@@ -12,7 +12,7 @@ public class DisconnectHandleAlertView : BaseView
     public override void ViewBind()
     {
         base.ViewBind();
-        RegisterAction(typeof(InstallConfirmViewAction).Name);
+        RegisterAction(typeof(DisconnectHandleALertViewAction).Name);
     }
     
     public override void OnOpen()

@@ -518,9 +518,9 @@ public class GALVETIXInputManager : MonoBehaviour
         else
         {
             RegularPattern();//正常模式
-            // Brightness ramps up from 0 to the stored value; without one stored, the ramp has no
-            // upper limit.
-            StartCoroutine(FadeBrightness(flag));
+            // Brightness ramps up from 0 to the value stored on covering; with none stored (no
+            // cover before), the user's brightness is left as it is.
+            if (_userBrightness.HasValue) StartCoroutine(FadeBrightness(flag));
         }
     }
 

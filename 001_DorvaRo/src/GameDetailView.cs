@@ -218,11 +218,9 @@ public class GameDetailView : BaseView
         if (gameDownType.Equals(GameDownloadStateType.Install) || (gameDownType.Equals(GameDownloadStateType.Unzip)))
         {
             InfoText.SetActive(false);
-            // This handler sends the install notification with no arguments, unlike the one in
-            // SetContent.
             SetBtnClickMethod("InstallBtn", DownloadBtn, () =>
             {
-                App.Notifier.SendNotification("OpenInstallConfirmView");
+                App.Notifier.SendNotification("OpenInstallConfirmView", _vo.data.res_id, _vo.data.type, _vo.data.title);
             });
         }
         else

@@ -28,6 +28,8 @@ public class GameObjectLoader : BaseLoader
             _asset = AssetRef.AssetList[gp.gameObjectName];
             _asset.AddRef();
             oo = UnityEngine.Object.Instantiate(_asset.Asset);
+            // A spawn with a finish callback (ActorMgr.Spawn(param, callback)) hears of it here too.
+            if (func != null) LoadFinish();
             return oo;
         }
         else

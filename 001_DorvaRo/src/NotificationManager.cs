@@ -82,11 +82,6 @@ public class NotificationManager
 	}
 
 	// data that is not an object[] is handed on as the first argument
-	public void SendNotification(string name, object data)
-	{
-		SendNotification(name, data, null);
-	}
-
 	public void SendNotification(string name, object data, System.Action<object> callback)
 	{
 		object[] args = data as object[];

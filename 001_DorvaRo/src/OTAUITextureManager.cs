@@ -14,7 +14,7 @@ public class OTAUITextureManager : BaseOTAAssetManager
 
     public static string GetUITextureURL(string texutreName)
     {
-        SysDef.uiTexUrl = "http://203.0.113.10";
+        SysDef.uiTexUrl = SysDef.HTTP_RESOURCE_SERVER_URL;
         if (SysDef.uiTexUrl[SysDef.uiTexUrl.Length - 1] != '/')
         {
             SysDef.uiTexUrl += "/";

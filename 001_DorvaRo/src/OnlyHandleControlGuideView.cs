@@ -12,7 +12,7 @@ public class OnlyHandleControlGuideView : BaseView
     public override void ViewBind()
     {
         base.ViewBind();
-        RegisterAction(typeof(InstallConfirmViewAction).Name);
+        RegisterAction(typeof(OnlyHandleControlGuideViewAction).Name);
     }
     
     public override void OnOpen()

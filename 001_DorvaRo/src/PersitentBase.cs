@@ -58,13 +58,12 @@ public class PersitentBase
 	
 	/// <summary>
 	/// Merges by sn: entries with a matching sn replace the stored ones, and new ones are appended.
-	/// Duplicate sn values within updateList end with the last one. Reads go through the
-	/// single-argument ReadFromCacheFile, while writes go under "ClientData". Any exception is
-	/// logged and null returned.
+	/// Duplicate sn values within updateList end with the last one. The table is read and written
+	/// under "ClientData". Any exception is logged and null returned.
 	/// </summary>
 	public List<T> SaveDataUseID<T> (string tableName, List<T> updateList) where T : BaseKeyVO {
 		try { 
-			string json = App.CacheFileSys.ReadFromCacheFile(tableName);
+			string json = App.CacheFileSys.ReadFromCacheFile("ClientData", tableName);
 			if(json != null) {
 				T[] serverTasks = JsonFx.Json.JsonReader.Deserialize<T[]>(json);
 				List<T> taskList = new List<T>(serverTasks);

@@ -100,7 +100,9 @@ public class PicturePlayView : BaseView {
         PlayEnvironment.GetComponent<Renderer>().material.mainTexture = Texture2D.blackTexture;
         if (PicturePlayView_Roaming.activeSelf)
         {
-            m_AudioSource.clip = null;
+            // The audio source exists only once a scene of the tour had a sound.
+            if (m_AudioSource != null)
+                m_AudioSource.clip = null;
             Destroy(PicturePlayView_Roaming.GetComponent<RoamingStart>());
             Destroy(PicturePlayView_Roaming.GetComponent<ICode.ICodeBehaviour>());
         }

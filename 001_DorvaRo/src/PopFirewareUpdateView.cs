@@ -198,8 +198,9 @@ public class PopFirewareUpdateViewAction : BaseViewAction
                                 case BasePopupView.CALLBACK_BUTTON.CANCEL:
                                     {
                                         // Cancel records the version so the same offer is handled
-                                        // as already seen.
+                                        // as already seen, and gives back the whole input.
                                         Services.FirewareService.RecordFirewareVersion();
+                                        GALVETIXInputManager.Instance.EnableOnlyInputOK = false;
                                     }
                                     break;
                                 default:

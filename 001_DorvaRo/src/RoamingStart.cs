@@ -118,7 +118,7 @@ public class RoamingStart : MonoBehaviour
 
 
 
-            // The state machine is attached but held back from starting when added.
+            // AddBehaviour starts the machine; enableOnStart false keeps a re-enable from restarting it.
             FsmUtility.AddBehaviour(gameObject, _RoamingDbEntity.m_StateMachine).enableOnStart = false;
 
 

@@ -156,7 +156,7 @@ public class SetHotSpotShowText : MonoBehaviour {
 
             m_HS.SharderSetting(false);
 
-            m_ShowText.GetComponentInChildren<Text>().text = m_HS.m_ShowText;
+            m_ShowText.GetComponentInChildren<Text>(true).text = m_HS.m_ShowText;
 
             m_ShowText.SetActive(true);
 

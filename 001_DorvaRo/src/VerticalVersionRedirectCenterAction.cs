@@ -224,23 +224,13 @@ public class VerticalVersionRedirectCenterAction : BaseViewAction
         DebugHelper.Log(string.Format("zl->VerticalVersionRedirectCenterAction.CheckJoystick:{0},{1}", isCheckNetwork, isCheckFirewareUpgrade));
         if (Services.PublicService.GetJoystickStatus())
         {
-            // When a controller is connected, the next checks run only in the notification
-            // callback, after the connect handling has finished.
-            App.Notifier.SendNotification(NotificationDef.InputJoystickConnect, new object[1] { true }, (obj) =>
-            {
-                if (isCheckNetwork)
-                    CheckNetwork(isCheckFirewareUpgrade);
-                else
-                    CheckFirewareUpgrade();
-            });
+            // No action answers this notification's callback, so the next checks follow it here.
+            App.Notifier.SendNotification(NotificationDef.InputJoystickConnect, new object[1] { true });
         }
+        if (isCheckNetwork)
+            CheckNetwork(isCheckFirewareUpgrade);
         else
-        {
-            if (isCheckNetwork)
-                CheckNetwork(isCheckFirewareUpgrade);
-            else
-                CheckFirewareUpgrade();
-        }
+            CheckFirewareUpgrade();
     }
 
     private void CheckNetwork(bool isCheckFirewareUpgrade = true)

@@ -318,7 +318,7 @@ public class VideoPlayerManager : MonoBehaviour {
             } else {
                 m_tarSwitchPos = pos;
             }
-            _playerManager.Play(type, _playUrl, pos);
+            _playerManager.Play(type, _playUrl, pos, m_roundId);
         }
         OnUpdateSubtitleTextCallBack("");
     }

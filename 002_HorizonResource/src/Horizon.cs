@@ -37,6 +37,8 @@ public class Util
     {
         if(root == null)
             return null;
+        if(name.IndexOf('/') > 0)   // a path "a/b": b below the first a
+            return GetObjectExactMatch(GetObjectExactMatch(root, name.Substring(0, name.IndexOf('/'))), name.Substring(name.IndexOf('/') + 1));
         if(root.name == name)
             return root;
         foreach(UnityEngine.Transform child in root.transform)

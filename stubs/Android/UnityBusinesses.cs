@@ -130,8 +130,16 @@ namespace Android.Device
         {
         }
 
+        /// <summary>Answers through the registered proxy (sendHistory) with the page of records, newest first: {status, total, data}.</summary>
         public static void queryCinemaHistory(int page, int count)
         {
+            JArray data = new JArray();
+            for (int i = Records.Count - 1 - (page - 1) * count; i >= 0 && data.Count < count; i--)
+            {
+                data.Add(Records[i]);
+            }
+            JObject reply = new JObject { ["status"] = 1, ["total"] = Records.Count, ["data"] = data };
+            UnityPublicBusiness.Raise("sendHistory", reply.ToString(Newtonsoft.Json.Formatting.None));
         }
     }
 

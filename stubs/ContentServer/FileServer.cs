@@ -80,7 +80,7 @@ namespace ContentServer
             }
             catch (Exception)
             {
-                ctx.Response.StatusCode = 500;
+                try { ctx.Response.StatusCode = 500; } catch (Exception) { }   // the server may be closed meanwhile
             }
             finally
             {

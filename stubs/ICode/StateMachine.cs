@@ -191,11 +191,12 @@ namespace ICode
 
     public static class FsmUtility
     {
-        // Adds a behaviour running the machine; it starts on the behaviour's Start unless enableOnStart is cleared first.
+        // Adds a behaviour running the machine and starts it at once, as ICode does.
         public static ICodeBehaviour AddBehaviour(GameObject gameObject, StateMachine stateMachine)
         {
             ICodeBehaviour behaviour = gameObject.AddComponent<ICodeBehaviour>();
             behaviour.stateMachine = stateMachine;
+            behaviour.EnableStateMachine();
             return behaviour;
         }
     }

@@ -19,9 +19,15 @@ namespace Mojing
 
 public class MojingVRHead : MonoBehaviour
 {
+    private Camera _mainCamera;
+
+    // The head's camera, found once under the head; it stays the head's camera when it is moved
+    // out of the head (gamepad-only mode detaches it).
     public Camera getMainCamera()
     {
-        return GetComponentInChildren<Camera>();
+        if (_mainCamera == null)
+            _mainCamera = GetComponentInChildren<Camera>();
+        return _mainCamera;
     }
 
     // The ray the head looks along: from the camera (or the head) forward.

@@ -117,6 +117,7 @@ namespace UnityEngine
             {
                 Component c = (Component)Activator.CreateInstance(type, true);
                 c.m_GameObject = owner;
+                Cloner.FillSerializedCollections(c);
                 return c;
             }
             catch (Exception e)

@@ -278,6 +278,28 @@ namespace UnityEngine
             }
         }
 
+        // The serializer leaves no serialized list or array of a serializable type null: a new
+        // script component starts with empty ones (as when it is added or loaded from a prefab).
+        internal static void FillSerializedCollections(Component c)
+        {
+            if (!(c is MonoBehaviour)) return;
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f) || f.GetValue(c) != null) continue;
+                    Type ft = f.FieldType;
+                    bool list = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
+                    if (!(list || (ft.IsArray && ft.GetArrayRank() == 1))) continue;
+                    Type e = list ? ft.GetGenericArguments()[0] : ft.GetElementType();
+                    if (!(e.IsPrimitive || e.IsEnum || e == typeof(string) || typeof(Object).IsAssignableFrom(e)
+                        || (e.IsValueType && IsEngineType(e)) || (e.IsDefined(typeof(SerializableAttribute), false) && !e.IsAbstract && !e.IsGenericType && !e.IsArray)))
+                        continue;
+                    f.SetValue(c, list ? Activator.CreateInstance(ft) : Array.CreateInstance(e, 0));
+                }
+            }
+        }
+
         static bool IsSerialized(FieldInfo f)
         {
             if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) return false;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Physics, Ray, RaycastHit, Collider and kin): there is no physics world, so casts hit nothing.
+// Stand-in for the Unity engine (UnityEngine.Physics, Ray, RaycastHit, Collider and kin): there is no physics world; a ray hits the enabled box colliders of active objects, other casts hit nothing.
 namespace UnityEngine
 {
     public struct Ray
@@ -43,10 +43,38 @@ namespace UnityEngine
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
         }
 
+        // The nearest box collider on the ray: the ray is taken into the box's own space, where the box is axis-aligned.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             hitInfo = new RaycastHit();
-            return false;
+            bool found = false;
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                if (!box.enabled || ((1 << box.gameObject.layer) & layerMask) == 0) continue;
+                Transform t = box.transform;
+                Vector3 o = t.InverseTransformPoint(origin) - box.center;
+                Vector3 d = t.InverseTransformPoint(origin + direction) - box.center - o;
+                float near = 0f, far = float.MaxValue;
+                for (int i = 0; i < 3 && near <= far; i++)
+                {
+                    float half = box.size[i] / 2f;
+                    if (Mathf.Abs(d[i]) < 1e-6f)
+                    {
+                        if (Mathf.Abs(o[i]) > half) far = -1f;
+                        continue;
+                    }
+                    float a = (-half - o[i]) / d[i], b = (half - o[i]) / d[i];
+                    near = Mathf.Max(near, Mathf.Min(a, b));
+                    far = Mathf.Min(far, Mathf.Max(a, b));
+                }
+                if (near > far) continue;
+                Vector3 point = t.TransformPoint(o + d * near + box.center);
+                float distance = Vector3.Distance(origin, point);
+                if (distance > maxDistance || (found && distance >= hitInfo.distance)) continue;
+                hitInfo = new RaycastHit { point = point, distance = distance, collider = box };
+                found = true;
+            }
+            return found;
         }
 
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)

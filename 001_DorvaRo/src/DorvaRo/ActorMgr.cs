@@ -76,7 +76,8 @@ namespace DorvaRo
             loader.id = index++;
             loader.LoadFinishFunc = loadFinish;
             _loaders.Add(loader.id, loader);
-            loader.Load(param);
+            // GameObjectLoader's Load hides the base one rather than overriding it.
+            if (loader is GameObjectLoader) ((GameObjectLoader)loader).Load(param); else loader.Load(param);
             return loader.id;
         }
 

@@ -13,7 +13,7 @@ namespace DorvaRo
     public class BFFocusNavigation : BFNodeBase
     {
         [HideInInspector]
-        public List<BFFocusNavigation> children = new List<BFFocusNavigation>();
+        public List<BFFocusNavigation> children;
         [HideInInspector]
         public BFFocusNavigation leftNode;
         [HideInInspector]

@@ -101,7 +101,7 @@ namespace DorvaRo
                 }
               }
               App.Notifier.SendNotification("CallChannelColumnLeftProxyBack", vos, type);
-              App.Notifier.SendNotification("MarketCategorySeries", vos.data.right_nav);
+              App.Notifier.SendNotification("MarketCategorySeries", new object[] { vos.data.right_nav });
             });
             
           }
@@ -141,7 +141,7 @@ namespace DorvaRo
               }
               
               App.Notifier.SendNotification("CallChannelColumnLeftProxyBack", vos, type);
-              App.Notifier.SendNotification("MarketCategorySeries", vos.data.right_nav);
+              App.Notifier.SendNotification("MarketCategorySeries", new object[] { vos.data.right_nav });
             });
             
           }

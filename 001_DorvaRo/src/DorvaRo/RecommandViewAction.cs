@@ -56,7 +56,7 @@ namespace DorvaRo
                           if (vos != null && vos.data != null)
                           {
                               App.Notifier.SendNotification("CallRecommandLeftProxyBack",
-                                vos.data.left_nav);
+                                new object[] { vos.data.left_nav });
                           }
                           else
                           {

@@ -38,6 +38,7 @@ public class BFObjectPool : MonoBehaviour {
 		for (int i =0; i < count; i++)
 		{
 			GameObject  item = GameObject.Instantiate(go) as GameObject;
+			item.name = go.name;   // returns are keyed by the object's name, not the copy's "(Clone)" one
 			item.transform.parent = this.transform;
 			item.SetActive(false);
 			temp.Add(item);
