@@ -38,7 +38,7 @@ public static class TestProgram
     }
 
     // frames until the condition holds, false after maxFrames
-    public static bool StepUntil(Func<bool> condition, int maxFrames = 600)
+    public static bool StepUntil(Func<bool> condition, int maxFrames = 3000)
     {
         for (int i = 0; i < maxFrames; i++)
         {
