@@ -242,7 +242,7 @@ public class CoreTests
         {
             Heard heard = new Heard("OpenLoadingActionView", "CloseLoadingActionView");
             App.ProxyMgr.GetProxy<LoginProxy>().LoginRequest("device-1");
-            Assert.True(TestProgram.StepUntil(() => SysDef.version == "99.1.0", 1000));
+            Assert.True(TestProgram.StepUntil(() => SysDef.version == "99.1.0"));
             Assert.Equal("99.1.0", File.ReadAllText(Res("res_version.txt")));
             Assert.Equal("ota.ab", App.ResMgr.ResIdxMap.GetBundle("ota"));
             Assert.True(File.Exists(Res("ota.ab")));
@@ -280,7 +280,7 @@ public class CoreTests
         Heard heard = new Heard("PostDownloadingProgress", "PostUnZippingProgress", "OpenLoadingActionView", "CloseLoadingActionView");
         Got got = new Got();
         App.OTAUITextureManager.GetAsset("ota", 1, got.Asset());
-        Assert.True(TestProgram.StepUntil(() => got.calls > 0, 1000));
+        Assert.True(TestProgram.StepUntil(() => got.calls > 0));
         Assert.Equal(ResLoadStatus.ST_OK, got.error);
         Assert.Equal("ota", got.asset.Name);
         Assert.IsType<GameObject>(got.asset.Asset);
@@ -303,7 +303,7 @@ public class CoreTests
         PlayerPrefs.SetInt(Url("upload/android/res/ota.pck"), 99);   // its last byte written
         Got got = new Got();
         App.OTAUITextureManager.GetAsset("ota", 1, got.Asset());
-        Assert.True(TestProgram.StepUntil(() => got.calls > 0, 1000));
+        Assert.True(TestProgram.StepUntil(() => got.calls > 0));
         Assert.Equal(pack, File.ReadAllBytes(Res("ota.pck")));
         Assert.Equal(ResLoadStatus.ST_OK, got.error);
         Assert.Equal("ota.ab", App.ResMgr.ResIdxMap.GetBundle("ota"));
@@ -316,7 +316,7 @@ public class CoreTests
         Heard heard = new Heard("SHOW_HINT_MESSAGE_LABEL", "CloseLoadingActionView");
         Got got = new Got();
         App.OTAUITextureManager.GetAsset("absent", 1, got.Asset());
-        Assert.True(TestProgram.StepUntil(() => got.calls > 0, 1000));
+        Assert.True(TestProgram.StepUntil(() => got.calls > 0));
         Assert.Equal(ResLoadStatus.ST_UNKNOWN_RES, got.error);
         Assert.Equal(1, heard.Count("SHOW_HINT_MESSAGE_LABEL"));
         Assert.Equal(1, heard.Count("CloseLoadingActionView"));

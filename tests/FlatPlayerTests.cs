@@ -310,7 +310,7 @@ public class FlatPlayerTests
         // offline: the player answers a detail with the network error popup and does not open
         DetailMoviePageVO vo = null;
         App.ProxyMgr.GetProxy<CommonDetailViewProxy>().GetDetailMoviePageInfo("detail/movie42.json", v => vo = v);
-        Assert.True(TestProgram.StepUntil(() => vo != null, 300));
+        Assert.True(TestProgram.StepUntil(() => vo != null));
         UnityPublicBusiness.Network = 0;
         try
         {
@@ -328,7 +328,7 @@ public class FlatPlayerTests
             landscapeUrlBean = new CommonNavItemUrlVO { contents = "detail/movie42.json" } };
         App.Notifier.SendNotification("VerticalRedirectOneMsg", new object[] { item });
         // episode 3 has no link in the default 720 album, so the 480 one stands in
-        Assert.True(TestProgram.StepUntil(() => PlayerWithoutSurfaceFactory.LastPlayer != null && PlayerWithoutSurfaceFactory.LastPlayer.VideoPath == "http://cdn.invalid/480-3.mp4", 300));
+        Assert.True(TestProgram.StepUntil(() => PlayerWithoutSurfaceFactory.LastPlayer != null && PlayerWithoutSurfaceFactory.LastPlayer.VideoPath == "http://cdn.invalid/480-3.mp4"));
         Assert.Equal((int)BFPlayerType.GPU_PLAYER, PlayerWithoutSurfaceFactory.LastPlayer.Type);
         Assert.Equal(Video3DType.VideoLR3D, view.m_videoPlayMgr.Video3dMode);
         Assert.True(TestProgram.StepUntil(() => view.m_videoPlayMgr.IsPlaying(), 120));
