@@ -53,6 +53,8 @@ namespace ContentServer
         {
             try
             {
+                // one request a connection: a pooled connection could outlive this server and its port
+                ctx.Response.KeepAlive = false;
                 string path = Path.GetFullPath(Path.Combine(root, Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath).TrimStart('/')));
                 if (Directory.Exists(path))
                     path = Path.Combine(path, "index.json");
