@@ -223,6 +223,21 @@ public class InputImeQualityEntitiesTests
     }
 
     [Fact]
+    public void StageSceneSoundLoadsAsAnAudioClipAndPlays()
+    {
+        TestProgram.Boot();
+        IndexAsset("wind.ogg");
+        SceneAudioEntity sound = new GameObject("Stage").AddComponent<SceneAudioEntity>();
+        sound.InitAudioData("wind.ogg", 1f, 10f, false, true, true);
+
+        AudioSource source = null;
+        Assert.True(TestProgram.StepUntil(() => (source = sound.GetComponent<AudioSource>()) != null, 60));
+        Assert.Equal("wind", source.clip.name);
+        Assert.True(source.isPlaying);
+        Assert.True(source.loop);
+    }
+
+    [Fact]
     public void EmptyEntityLoadsThroughTheGameObjectLoaderAndCallsBackEachTime()
     {
         TestProgram.Boot();

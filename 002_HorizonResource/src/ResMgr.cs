@@ -200,6 +200,8 @@ public class ResMgr
         string ext = Path.GetExtension(name).ToLower();
         if(ext == ".png" || ext == ".jpg" || ext == ".tga")
             return typeof(Texture2D);
+        if(ext == ".ogg" || ext == ".wav" || ext == ".mp3")
+            return typeof(AudioClip);
         return typeof(GameObject);
     }
 
