@@ -426,6 +426,19 @@ public class PagesTests : IDisposable
         Assert.True(shown("Head") && !shown("Joystick"));
     }
 
+    [Fact]
+    public void OpenWeatherViewOpensTheWeatherViewFromItsPrefab()
+    {
+        TestProgram.Boot();
+        StatusBarPrefabs();
+        PlayerPrefs.SetInt("skin", 2);
+
+        App.Notifier.SendNotification("OpenWeatherView");
+        GameObject weather = GameObject.Find("WeatherView");
+        Assert.NotNull(weather.GetComponent<WeatherView>());
+        Assert.True(weather.transform.Find("Image").gameObject.activeSelf);   // opened: skin 2 shows the image
+    }
+
     // ---- ads and reports (job 22) ----
 
     [Fact]

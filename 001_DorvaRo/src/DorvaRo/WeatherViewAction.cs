@@ -18,7 +18,7 @@ namespace DorvaRo
                     // _view is set, even if that view has since closed.
                     if (_view == null)
                     {
-                        ViewInfo viewInfo = App.UIMgr.OpenView("WeatherView.prefab");
+                        ViewInfo viewInfo = App.UIMgr.OpenView("WeatherView");
                         _view = viewInfo.viewPanel.GetComponent<WeatherView>();
                         _view.Init(true, false);
                     }
