@@ -441,20 +441,35 @@ public class PagesTests : IDisposable
 
     // ---- ads and reports (job 22) ----
 
+    static AdPanel AdPanelSlot(int i)
+    {
+        GameObject panel = new GameObject("AdPanel" + i, typeof(RectTransform), typeof(Mask));
+        panel.AddComponent<UIBannar>().rawImage = Node("Bannar0", panel.transform, typeof(BFRawImage)).GetComponent<BFRawImage>();
+        panel.SetActive(false);
+        return panel.AddComponent<AdPanel>();
+    }
+
     [Fact]
-    public void AdPanelBuildsItsBannerAndTakesTheShownAdsKeepTime()
+    public void VideoPlayerAdFillsTheScenesPanelsFromTheServedReply()
     {
         TestProgram.Boot();
-        GameObject panel = new GameObject("AdPanel", typeof(RectTransform), typeof(Mask));
-        UIBannar banner = panel.AddComponent<UIBannar>();
-        banner.rawImage = Node("Bannar0", panel.transform, typeof(BFRawImage)).GetComponent<BFRawImage>();
-        AdPanel ad = panel.AddComponent<AdPanel>();
+        AdManager ads = new GameObject("AdManager").AddComponent<AdManager>();
+        ads.m_panelStorage = new[] { AdPanelSlot(0), AdPanelSlot(1), AdPanelSlot(2) };
+        Func<int, UIBannar> banner = i => ads.m_panelStorage[i].GetComponent<UIBannar>();
+        FieldInfo reply = typeof(AdManager).GetField("m_adPos", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        // what the ad server answers for one position (AdManager.RefreshAd)
-        ad.SetAdPosInfo(new AdPosInfo { pos_id = "1", ads = new[] { new AdInfo { ad_id = "a", keep_time = 3 }, new AdInfo { ad_id = "b", keep_time = 5 } } });
-        Assert.Equal(3f, banner.interval);
-        Assert.NotNull(panel.transform.Find("Bannar1"));
-        Assert.True(TestProgram.StepUntil(() => banner.interval == 5f, 60));   // the banner slid to the second ad
+        ads.StartVideoPlayerAd(1);   // the rect scene: panels 0 and 1, one ad position each
+        Assert.True(TestProgram.StepUntil(() => ads.m_panelStorage[1].gameObject.activeSelf));
+        Assert.True(ads.m_panelStorage[0].gameObject.activeSelf);
+        Assert.False(ads.m_panelStorage[2].gameObject.activeSelf);
+        Assert.Equal(3f, banner(0).interval);
+        Assert.Equal(4f, banner(1).interval);
+        Assert.NotNull(ads.m_panelStorage[0].transform.Find("Bannar1"));
+        Assert.True(TestProgram.StepUntil(() => banner(0).interval == 5f, 60));   // slid to the position's second ad
+
+        ads.StartVideoPlayerAd(7);   // an unknown scene: the shown panels are hidden and none is filled
+        Assert.True(TestProgram.StepUntil(() => reply.GetValue(ads) != null));
+        Assert.DoesNotContain(ads.m_panelStorage, p => p.gameObject.activeSelf);
     }
 
     [Fact]

@@ -88,7 +88,7 @@ public class AdManager : MonoBehaviour {
             }
         }
 
-        string url = "http://ads.example/Consultation/web.php?id=vr_cinema&scene_id=" + sceneType + "&res_type_id= &res_id= &jx=" + m_deviceInfo.device + "&dvc=" + m_deviceInfo.brand + "&net="
+        string url = DorvaRo.SysDef.HTTP_RESOURCE_SERVER_URL + "Consultation/web.php?id=vr_cinema&scene_id=" + sceneType + "&res_type_id= &res_id= &jx=" + m_deviceInfo.device + "&dvc=" + m_deviceInfo.brand + "&net="
             + m_deviceInfo.net + "&aver=" + m_deviceInfo.appver + "&cnid=" + m_deviceInfo.gid + "&os=" + m_deviceInfo.os + "&osver=" + m_deviceInfo.osver + "&uid=" + m_deviceInfo.uid;
         // AbsoluteUri percent-escapes characters such as the literal spaces in res_type_id and
         // res_id.
