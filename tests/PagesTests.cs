@@ -6,6 +6,7 @@ using DorvaRo;
 using Horizon;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using Xunit;
 
 // Start-up redirect, user history, settings and skins, status bar and weather, ads and reports.
@@ -27,6 +28,8 @@ public class PagesTests : IDisposable
         UnityPublicBusiness.Hierarchy = "[]";
         UnityPublicBusiness.OrientationMode = true;
         UnityPublicBusiness.Network = 4;
+        UnityPublicBusiness.JoystickConnected = true;
+        EventSystem.ClearRaycastTargets();
         UnityDownloadBusiness.GameDownloadState = 0;
         UnityPublicBusiness.SurSwitch = UnityPublicBusiness.BgSwitch = UnityPublicBusiness.MaskSwitch = UnityPublicBusiness.AntiSwitch = false;
         UnityHistoryBusiness.Records.Clear();
@@ -96,7 +99,7 @@ public class PagesTests : IDisposable
         {
             GameObject slot = Node("item" + i, center.transform, typeof(CurvedUI.CurvedUIVertexEffect));
             BFSelectablePanel panel = slot.AddComponent<BFSelectablePanel>();
-            panel.items.Add(Node("btn", slot.transform).AddComponent<BFSelectablePanel>());
+            panel.items.Add(Node("btn", slot.transform).AddComponent<BFButton>());
             Node("Text", slot.transform, typeof(Text));
             history.items.Add(panel);
         }
@@ -279,6 +282,26 @@ public class PagesTests : IDisposable
         Assert.Null(SlotTitle(view, 2));
         Assert.False(view.bgObject.activeSelf);
         Assert.False(GameObject.Find("UserInformationLeftView").transform.Find("icon").gameObject.activeSelf);   // nobody signed in
+    }
+
+    [Fact]
+    public void GazeClickOnAHistoryEntryOpensItsPlayerWithThatRecord()
+    {
+        TestProgram.Boot(TestProgram.Data("pages-settings-user-startup-redirect"));
+        UserInformationPrefabs(false);
+        UiWidgetsTests.Gaze(false);
+        for (int i = 1; i <= 2; i++)
+            Services.HistoryService.WriteOnlineHistroy(new HistoryData(1) { videoId = "v" + i, videoTitle = "Title " + i, resType = 1, detailUrl = "detail/movie" + i + ".json" });
+        Heard heard = new Heard("OpenVideoPlayView");
+
+        App.Notifier.SendNotification("OpenUserInformationView");
+        UserInformationCenterView view = GameObject.Find("UserInformationCenterView").GetComponent<UserInformationCenterView>();
+        Assert.True(TestProgram.StepUntil(() => SlotTitle(view, 1) == "Title 1" && SlotTitle(view, 2) == null));
+        EventSystem.RegisterRaycastTarget(view.items[1].items[0].gameObject);   // the second entry, the older record
+        Assert.True(TestProgram.StepUntil(() => heard.Count("OpenVideoPlayView") == 1));
+        DetailMoviePageVO vo = (DetailMoviePageVO)heard.Last("OpenVideoPlayView")[0];
+        Assert.Equal("Title 1", vo.data.title);
+        Assert.Equal("detail/movie1.json", vo.dataEx.detailUrl);
     }
 
     [Fact]

@@ -55,7 +55,7 @@ public class UiWidgetsTests : System.IDisposable
 
     // The gaze rig of the scene: an EventSystem with CenterCross holding the head cursor; joystick
     // state as the device reports it at that moment.
-    static CenterCross Gaze(bool joystick)
+    internal static CenterCross Gaze(bool joystick)
     {
         UnityPublicBusiness.JoystickConnected = joystick;
         GameObject camera = new GameObject("Camera");

@@ -126,8 +126,8 @@ namespace DorvaRo
                     }
 
                     var itemChange = items[i];
-                    // Hides the panel's first child item but still gives it the click handler.
-                    itemChange.items[0].gameObject.SetActive(false);
+                    // Shows the panel's first child item, which gets the click handler.
+                    itemChange.items[0].gameObject.SetActive(true);
 
                     // Handler is replaced, not added, on every reset, so each slot has one.
                     itemChange.items[0].onClick = () =>
