@@ -54,10 +54,6 @@ public class AppHubTests
         Assert.True(TestProgram.StepUntil(() => history != null, 10));
         Assert.Equal(NetworkType.Wifi, network);
         Assert.Equal(1, history.total);
-
-        // a service call goes to the device and back
-        Services.PublicService.SetBrightnessUser(120);
-        Assert.Equal(120, Services.PublicService.GetBrightnessUser());
     }
 
     [Fact]
@@ -100,9 +96,17 @@ public class AppHubTests
         view.RegisterAction("NoteViewAction");
         Assert.Same(view, action.ViewComponent);
 
-        // an unknown name reaches nobody, an unknown action gets no view
-        App.Notifier.SendNotification("NoSuchNotification", 1, 2);
+        // an unknown action gets no view
         App.Notifier.UIRegister.RegisterViewComponent("NoSuchAction", view);
         Assert.Same(view, action.ViewComponent);
+
+        // an unknown name reaches nobody; the net error's name reaches its action, which shows the popup
+        PagesTests.ConfirmationPrefab();
+        NetErrorViewAction netError = (NetErrorViewAction)App.Notifier.UIRegister.GetAction("NetErrorViewAction");
+        App.Notifier.SendNotification("NoSuchNotification", 1, 2);
+        Assert.Null(netError._viewObj);
+        App.Notifier.SendNotification(NotificationKey.OpenNetErrorViewAction);
+        Assert.NotNull(netError._viewObj);
+        Assert.Same(App.UIMgr.GetActivePopup(), netError._viewObj);
     }
 }

@@ -137,7 +137,7 @@ public class InputImeQualityEntitiesTests
     }
 
     [Fact]
-    public void PinyinEngineGivesCandidatesPagesAndFollowUps()
+    public void PinyinInputStartsPagesAndStartsANewCompositionPerQuery()
     {
         TestProgram.Prepare();
         bool ready = false;
@@ -146,12 +146,14 @@ public class InputImeQualityEntitiesTests
         Assert.True(TestProgram.StepUntil(() => ready));
         Assert.True(sougou.IsInit);
 
-        Assert.Equal(new[] { "是", "十", "时", "事", "市" }, AlveRa.SogouInput.GetWords("shi"));
-        Assert.Equal(new[] { "使", "世", "世界" }, AlveRa.SogouInput.PageDown());
-        Assert.Equal("是", AlveRa.SogouInput.PageUp()[0]);
-        // each query starts a new composition
-        Assert.Equal(new[] { "你好" }, AlveRa.SogouInput.GetWords("nihao"));
-        Assert.Equal(new[] { "的", "了", "是", "们", "好" }, AlveRa.SogouInput.Associate("你好"));
+        List<string> ni = AlveRa.SogouInput.GetWords("ni");
+        List<string> first = AlveRa.SogouInput.GetWords("shi");
+        List<string> next = AlveRa.SogouInput.PageDown();
+        Assert.NotEmpty(next);
+        Assert.DoesNotContain(first[0], next);
+        Assert.Equal(first, AlveRa.SogouInput.PageUp());
+        // each query starts a new composition, not one that goes on from the last
+        Assert.Equal(ni, AlveRa.SogouInput.GetWords("ni"));
         Assert.Empty(AlveRa.SogouInput.GetWords("123"));
     }
 

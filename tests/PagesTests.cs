@@ -106,7 +106,7 @@ public class PagesTests : IDisposable
         Register(center);
     }
 
-    static void ConfirmationPrefab()
+    internal static void ConfirmationPrefab()
     {
         GameObject popup = Prefab("ConfirmationView");
         Node("OKBtn", popup.transform, typeof(BFButton));

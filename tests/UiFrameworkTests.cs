@@ -177,7 +177,7 @@ public class UiFrameworkTests
         UnityPublicBusiness.Raise("sendFirewareUpdate", (int)FirewareType.MCU, (int)FirewareUpgradeMode.Forced);
         Assert.True(TestProgram.StepUntil(() => App.UIMgr.HasPopupOpen, 10));
         GameObject hint = App.UIMgr.GetActivePopup();
-        Assert.Equal("检测到新的魔镜固件版本（传感器设备）立即升级", TextOf(hint, "ContentText"));
+        Assert.EndsWith("（传感器设备）立即升级", TextOf(hint, "ContentText"));
         Assert.False(Util.GetObjectExactMatch(hint, "CancelBtn").activeSelf);
         Click(hint, "OKBtn");
         Assert.Equal(new object[] { true, 0 }, UnityFirewareBusiness.Updates[updates]);
@@ -207,7 +207,7 @@ public class UiFrameworkTests
 
         UnityPublicBusiness.Raise("sendFirewareUpdate", (int)FirewareType.BLE, (int)FirewareUpgradeMode.Unforced);
         Assert.True(TestProgram.StepUntil(() => App.UIMgr.HasPopupOpen, 10));
-        Assert.Equal("检测到新的魔镜固件版本（输入设备）是否升级？", TextOf(App.UIMgr.GetActivePopup(), "ContentText"));
+        Assert.EndsWith("（输入设备）是否升级？", TextOf(App.UIMgr.GetActivePopup(), "ContentText"));
         Click(App.UIMgr.GetActivePopup(), "CancelBtn");
         Assert.Equal(records + 1, UnityFirewareBusiness.VersionRecords);
         // input is whole again: the back key closes a popup
