@@ -33,7 +33,7 @@ public class AdPanel : MonoBehaviour {
 
         m_bannar.Clear();
         List<DorvaRo.UIBannar.BannarData> list = new List<DorvaRo.UIBannar.BannarData>();
-        for ( int i = 0; i < info.ads.Length; i ++ )
+        for ( int i = 0; info.ads != null && i < info.ads.Length; i ++ )
         {
             list.Add(new DorvaRo.UIBannar.BannarData{ picUrl = info.ads[i].ad_url});
         }
