@@ -765,7 +765,7 @@ namespace AlveRa
         {
             for (int i = 0; i < IME_NAMES.Length; ++i)
             {
-                if (IME_NAMES[i].CompareTo((object)name) == 0)
+                if (Array.IndexOf(name, IME_NAMES[i]) >= 0)
                 {
                     // The index into IME_NAMES is shifted by IME_TYPE_MIN, so index 0 maps to EDIT
                     // (-2). A name with no match falls back to RAW.
