@@ -105,8 +105,8 @@ namespace AlvoMex{
 		private static BFPlayerManager _Instance;
 		
 		/// <summary>
-		/// Reuses a manager already in the scene, otherwise creates a root GameObject. Only the
-		/// created path sets _BfPlayerManagerObj, which CreateControllerObject needs as the parent.
+		/// Reuses a manager already in the scene, otherwise creates a root GameObject. Both paths
+		/// set _BfPlayerManagerObj, which CreateControllerObject needs as the parent.
 		/// </summary>
 		public static BFPlayerManager Instance {
 			get{
@@ -121,6 +121,8 @@ namespace AlvoMex{
 						go.transform.localScale = Vector3.one;
 						_Instance = go.AddComponent<BFPlayerManager> ();
 						_Instance._BfPlayerManagerObj = go;
+					} else {
+						_Instance._BfPlayerManagerObj = _Instance.gameObject;
 					}
 				}
 				return _Instance;
