@@ -38,11 +38,12 @@ namespace AlvoMex
             {
                 tempTex = m_LeftMesh.gameObject.GetComponent<Renderer>().material.mainTexture as Texture2D;
             }
+            int rotator = m_Rotator;
             m_LeftMesh = leftMesh;
             m_RightMesh = rightMesh;
             SetTexture(tempTex);
             SetPlayMode(_Is3D);
-            FlipByAngle(m_Rotator);
+            FlipByAngle(rotator);
         }
 
         public override GameObject GetLeftScrren()

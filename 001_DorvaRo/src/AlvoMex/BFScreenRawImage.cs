@@ -40,6 +40,8 @@ namespace AlvoMex
             if (m_LeftImg != null)
                 tempTexture = m_LeftImg.mainTexture as Texture2D;
 
+            int rotator = m_Rotator;
+
             m_LeftImg = left.GetComponent<RawImage>();
             m_RightImg = right.GetComponent<RawImage>();
 
@@ -48,7 +50,7 @@ namespace AlvoMex
             SetTexture(tempTexture);
             SetPlayMode(_Is3D);
 
-            FlipByAngle(m_Rotator);
+            FlipByAngle(rotator);
         }
 
         public override GameObject GetLeftScrren()
