@@ -123,7 +123,7 @@ public class BaseOTAAssetManager
             _loadingCount++;
         }
         // 如果正在加载，则需要弹出阻断界面
-        if (_loadingCount >= 0) {
+        if (_loadingCount > 0) {
             App.Notifier.SendNotification("OpenLoadingActionView");
         }
     }
