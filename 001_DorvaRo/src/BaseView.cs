@@ -240,9 +240,9 @@ public abstract class BaseView : MonoBehaviour
 	/// </summary>
 	public void OnLostFocus()
 	{
-		if (gameObject != null)
+		if (_focusNavigation != null)
 		{
-			Destroy (gameObject);
+			_focusNavigation.isFocusActive = false;
 		}
 	}
 
@@ -303,6 +303,11 @@ public abstract class BaseView : MonoBehaviour
 			return imageControl;
 		}
 
+		// Relative paths get the local asset cache prefix unless the caller marks them as local.
+		if (!url.StartsWith ("http") && isFromLocal == false) {
+			url = SysDef.LOCAL_CACHE_ASSET_PATH + url;
+		}
+
 		if (UIManager.G_ViewPersistentClearCache.ContainsKey (url)) {
 			imageControl.texture = UIManager.G_ViewPersistentClearCache [url];
 			return imageControl;
@@ -318,11 +323,6 @@ public abstract class BaseView : MonoBehaviour
 		// this one.
 		HTTPManager.MaxConnectionPerServer = 4;
 		HTTPManager.IsCachingDisabled = false;
-
-		// Relative paths get the local asset cache prefix unless the caller marks them as local.
-		if (!url.StartsWith ("http") && isFromLocal == false) {
-			url = SysDef.LOCAL_CACHE_ASSET_PATH + url;
-		}
 
 		if (url.Length < 5) {
 			Debug.LogError ("url is error ! url = '" + url + "', length = " + url.Length);
