@@ -107,6 +107,11 @@ public class BestHttpDownloader
         }
         else
         {
+            // A normal download always starts from the first byte, so any partial file is removed.
+            if (File.Exists(_DownloadInfoDict[fileName].savePath))
+            {
+                File.Delete(_DownloadInfoDict[fileName].savePath);
+            }
             req = new HTTPRequest(new Uri(url), (req1, resp) => { OnNormalDownload(req1, resp); });
             req.UseStreaming = true;
         }
@@ -377,6 +382,10 @@ public class BestHttpDownloader
                 Coroutines.Run(ShowRetryConfirmDialog(req));
                 Horizon.Debug.LogError("Processing the request Timed Out!");
                 return false;
+
+            // The request was aborted by the client, for example on pause.
+            case HTTPRequestStates.Aborted:
+                return false;
         }
 
         return true;
@@ -440,7 +449,24 @@ public class BestHttpDownloader
     {
         int range = PlayerPrefs.GetInt(req.Uri.AbsoluteUri);
         req.Abort();
-        req.SetRangeHeader(range, range + _cacheSize);
+        if (req.UseStreaming)
+        {
+            // A normal download is fetched again from the start, so the partial file is removed.
+            string savePath = App.ResUpdateMgr.CacheFolder + "/" + GetRequestFileName(req);
+            if (File.Exists(savePath))
+            {
+                File.Delete(savePath);
+            }
+        }
+        else
+        {
+            // The saved value is the last byte written, so the retry starts one byte after it.
+            if (range > 0)
+            {
+                range++;
+            }
+            req.SetRangeHeader(range, range + _cacheSize);
+        }
         HTTPManager.SendRequest(req);
     }
 
@@ -480,6 +506,10 @@ public class BestHttpDownloader
         else
         {
             UnityEngine.Debug.LogError("Not support uncompress bundles(.pck) now!");
+            if (_DownloadCallbackDict.ContainsKey(filename))
+            {
+                _DownloadCallbackDict[filename].Invoke(filename);
+            }
         }
         ClearDownloadFinish(filename);
     }
@@ -536,6 +566,8 @@ public class BestHttpDownloader
             }
             if (info.request != null)
             {
+                // The old request is stopped first, so it cannot append to the restarted file.
+                info.request.Abort();
                 // The callback is removed before Request is called again, so that Request
                 // registers the file as new and sends it rather than only adding the callback.
                 var call = _DownloadCallbackDict[info.fileName];
