@@ -66,6 +66,12 @@ public class CenterCross : BaseInputModule
             {
                 PointerEventData pointerData = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(_selectedNode.gameObject, pointerData, ExecuteEvents.pointerExitHandler);
+                var tempNode = _selectedNode;
+                while (tempNode.parentPanel != null)
+                {
+                    ExecuteEvents.Execute(tempNode.parentPanel.gameObject, pointerData, ExecuteEvents.pointerExitHandler);
+                    tempNode = tempNode.parentPanel;
+                }
                 _selectedNode = null;
             }
             return;
