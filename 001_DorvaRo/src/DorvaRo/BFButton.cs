@@ -252,10 +252,16 @@ namespace DorvaRo
         IEnumerator PointerEnterCor()
         {
             _isClickFinish = false;
+            bool repeatClick = false;
 
             while (true)
             {
                 yield return new WaitForSeconds(HoverTime);
+                if (repeatClick)
+                {
+                    _isClickFinish = false;
+                    repeatClick = false;
+                }
                 float time = 0;
                 while (time < ClickTime)
                 {
@@ -291,6 +297,7 @@ namespace DorvaRo
 
                 OnClick();//下层按键点击事件
                 _isClickFinish = true;
+                repeatClick = true;
                 
                 // With ClickAgain true the loop repeats and fires again after another HoverTime
                 // plus ClickTime while the gaze stays.
