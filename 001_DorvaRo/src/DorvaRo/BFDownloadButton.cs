@@ -198,8 +198,8 @@ namespace DorvaRo
             _title = title;
             _packageName = packageName;
             _versionCode = versionCode;
-            // _downloadURL is not stored on this path; the value passed here is used only for this
-            // query.
+            // _downloadURL is stored so OnEnable can repeat this query.
+            _downloadURL = downloadURL;
             GameDownloadStateType state = Services.DownloadService.GetGameDownloadState(type, title, downloadURL, packageName, versionCode);
             switch (state)
             {
