@@ -248,10 +248,10 @@ namespace DorvaRo
 				maxItemCount=items.Count;
 			}
 
-				// Uses the argument page, not _currentPage, so page -1 gives a negative start.
+				// Uses _currentPage, so page -1 keeps the current page.
 				// Example: 8 per page, page 2, 20 items covers indexes 8 to 15.
-				maxCount = maxItemCount * page >= localDataList.Count ? localDataList.Count : maxItemCount * page;
-				startIndex = maxItemCount * (page - 1);
+				maxCount = maxItemCount * _currentPage >= localDataList.Count ? localDataList.Count : maxItemCount * _currentPage;
+				startIndex = maxItemCount * (_currentPage - 1);
 
 
 			for (int i = startIndex; i < maxCount; i++) {
@@ -441,6 +441,8 @@ namespace DorvaRo
                 icon_Devices = goFlyScreenResource.GetComponent<FlyScreenResource>().icon_device;
                 icon_folder_back= goFlyScreenResource.GetComponent<FlyScreenResource>().icon_folder_back;
                 icon_folder = goFlyScreenResource.GetComponent<FlyScreenResource>().icon_folder;
+                if (icon_Devices != null)
+                    ResetItems();
             }
             else
             {

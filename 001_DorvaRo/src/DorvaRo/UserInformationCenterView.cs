@@ -78,7 +78,7 @@ namespace DorvaRo
             _currentPageList.Clear();
             // Last page holds the remainder: with 9 per page and total 20, page 3 holds 20 - 18 =
             // 2 items and pages 1 and 2 hold 9.
-            int _itemsCount = maxItemCount * page >= total ? total - maxItemCount * (page - 1) : maxItemCount;
+            int _itemsCount = maxItemCount * _currentPage >= total ? total - maxItemCount * (_currentPage - 1) : maxItemCount;
             for (int i = 0; i < _itemsCount; i++)
             {
                 // historyList holds only the fetched page, so it is indexed from zero.
