@@ -102,7 +102,10 @@ namespace DorvaRo
 			func = null;
 			if(oo != null)
 			{
-				UnityEngine.Object.Destroy (oo);
+				if (_asset == null || oo != _asset.Asset)
+				{
+					UnityEngine.Object.Destroy (oo);
+				}
 				oo = null;
 			}
 
