@@ -25,7 +25,7 @@ namespace DorvaRo
                 case "CallChannelColumnLeftProxyBack":
                     CommonNavItemVO vo = (CommonNavItemVO)((object[])notification.Data)[0];
                     CommonNavLeftData[] datas = null;
-                    if (vo != null)
+                    if (vo != null && vo.data != null)
                     {
                         // A null vo leaves datas null, and SetItemContent then hides every item.
                         datas = vo.data.left_nav;

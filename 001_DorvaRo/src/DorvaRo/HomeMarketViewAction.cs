@@ -49,6 +49,11 @@ namespace DorvaRo
                         App.Notifier.SendNotification("CallCategoryNavProxyBack", new object[] { string.Empty });
                         App.ProxyMgr.GetProxy<CommonNavProxy>().GetCommonNavInfo(headData.url.nav, delegate(CommonNavItemVO vos)
                         {
+                            if (vos == null || vos.data == null)
+                            {
+                                App.Notifier.SendNotification("CallChannelColumnLeftProxyBack", new object[] { vos });
+                                return;
+                            }
                             if (vos.data.left_nav.Length > 0)
                             {
                                 // The first left nav entry becomes the current nav; an empty list

@@ -69,8 +69,9 @@ namespace DorvaRo
             App.Notifier.SendNotification("CallCategoryNavProxyBack", string.Empty);
             App.ProxyMgr.GetProxy<CommonNavProxy>().GetCommonNavInfo(headNavItemData.url.nav, vos =>
             {
-              // A null result is still forwarded so the left column can react to the failed load.
-              if (vos == null)
+              // A null result or one without data is still forwarded so the left column can react
+              // to the failed load.
+              if (vos == null || vos.data == null)
               {
                 App.Notifier.SendNotification("CallChannelColumnLeftProxyBack", vos);
                 return;
@@ -89,8 +90,6 @@ namespace DorvaRo
               }
               if (type == "-1000")
               {
-                // Expects vos.data to be non-null here; only the null result itself is checked
-                // above.
                 if (vos.data.left_nav.Length > 0)
                 {
                   _view.CurrentViewOnfo.SetCurrentNavId(vos.data.left_nav[0].nav_id);
@@ -112,7 +111,7 @@ namespace DorvaRo
             App.Notifier.SendNotification("CallCategoryNavProxyBack", string.Empty);
             App.ProxyMgr.GetProxy<CommonNavProxy>().GetCommonNavInfo(commonNavData.url.nav, vos =>
             {
-              if (vos == null)
+              if (vos == null || vos.data == null)
               {
                 App.Notifier.SendNotification("CallChannelColumnLeftProxyBack", vos);
                 return;
