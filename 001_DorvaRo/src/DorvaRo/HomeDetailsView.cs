@@ -196,7 +196,7 @@ namespace DorvaRo
             }
             else
             {
-                endIndex = Mathf.Clamp(vos.Length, 0, 9);
+                endIndex = Mathf.Clamp(isShowMore ? vos.Length - 1 : vos.Length, 0, 9);
             }
 
 
