@@ -84,7 +84,7 @@ namespace DorvaRo
                                         int id = 0;
                                         if (vos.data.left_nav.Length > 0)
                                         {
-                                            _view.CurrentViewOnfo.SetCurrentNavId(vos.data.left_nav[0].nav_id);
+                                            _view?.CurrentViewOnfo.SetCurrentNavId(vos.data.left_nav[0].nav_id);
                                             id = int.Parse(vos.data.left_nav[0].nav_id);
                                         }
                                         else
@@ -106,7 +106,7 @@ namespace DorvaRo
 
                                         // Written again because the chosen id may differ from the
                                         // first entry's, for example 5 instead of 2.
-                                        _view.CurrentViewOnfo.SetCurrentNavId(id.ToString());
+                                        _view?.CurrentViewOnfo.SetCurrentNavId(id.ToString());
                                         App.Notifier.SendNotification(NotifyConstant.CallLeftListCategoryProxyBack, vos, id);
                                     }
                                     //设置右侧细节
@@ -153,7 +153,7 @@ namespace DorvaRo
                                         int id = 0;
                                         if (vos.data.left_nav.Length > 0)
                                         {
-                                            _view.CurrentViewOnfo.SetCurrentNavId(vos.data.left_nav[0].nav_id);
+                                            _view?.CurrentViewOnfo.SetCurrentNavId(vos.data.left_nav[0].nav_id);
                                             id = int.Parse(vos.data.left_nav[0].nav_id);
                                         }
                                         else
@@ -171,7 +171,7 @@ namespace DorvaRo
                                             }
                                         }
 
-                                        _view.CurrentViewOnfo.SetCurrentNavId(id.ToString());
+                                        _view?.CurrentViewOnfo.SetCurrentNavId(id.ToString());
                                         App.Notifier.SendNotification(NotifyConstant.CallLeftListCategoryProxyBack, vos, id);
                                     }
                                     //设置右侧细节
