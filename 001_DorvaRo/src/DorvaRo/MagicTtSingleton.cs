@@ -10,6 +10,8 @@ namespace DorvaRo
     {
         private static T m_Instance;
 
+        private bool m_Initialized;
+
         public static T instance
         {
             // Simple singleton checking instance
@@ -34,7 +36,10 @@ namespace DorvaRo
                         {
                             Debug.LogError("Problem during the creation of " + typeof(T).ToString());
                         }
-                        m_Instance.Init();
+                        if (!((MagicTtSingleton<T>)m_Instance).m_Initialized)
+                        {
+                            m_Instance.Init();
+                        }
                     }
                 }
                 return m_Instance;
@@ -48,6 +53,7 @@ namespace DorvaRo
             if (m_Instance == null)
             {
                 m_Instance = this as T;
+                m_Initialized = true;
                 m_Instance.Init();
             }
         }
