@@ -50,6 +50,7 @@ namespace DorvaRo{
                 DownloadProgressSubject.Instance.Attach(_view);
                 break;
             case "LocalViewInitDownloadedData":
+                _view.RemoveLocalAction();
                 _view.SetPageNum(1);
                 _view.SwitchDetail(LocalType.downloaded);
                 _view.AddDownloadedAction();
@@ -112,6 +113,8 @@ namespace DorvaRo{
                             Services.LocalService.GetFlyScreenForward(((object[])notification.Data)[0].ToString());
                         }
                     }
+                    _view.RemoveLocalAction();
+                    _view.RemoveDownloadedAction();
                     _view.SwitchDetail(LocalType.fly);
                     _view.AddFlyAction();
                 }
