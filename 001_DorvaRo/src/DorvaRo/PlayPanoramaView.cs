@@ -468,6 +468,7 @@ namespace DorvaRo
 				_settingButton.gameObject.SetActive(false);
 				normalObj.SetActive(false);
 				liveObj.SetActive(true);
+				_onlinePanel.gameObject.SetActive(true);
 				isLive = true;
 				url = notificationData.Data[0] as string;
 				//线上视频默认为1080
@@ -686,6 +687,11 @@ namespace DorvaRo
 				else if (is_Pano.Equals("4"))
 				{//一台手机屏幕内显示cube
 					_videoPlayerManager._leftmesh = CreateCube();
+					_videoPlayerManager._leftmesh.layer = LayerMask.NameToLayer("Default");
+				}
+				else
+				{
+					_videoPlayerManager._leftmesh = CreateSphere(360, false, 0, _leftTexture);
 					_videoPlayerManager._leftmesh.layer = LayerMask.NameToLayer("Default");
 				}
 			}
