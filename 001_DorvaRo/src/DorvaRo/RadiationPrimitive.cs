@@ -98,6 +98,10 @@ namespace DorvaRo
             if (vertexNum != vertices.Length - 1)
             {
                 SetupVerticies(vertexNum);
+                mesh.Clear();
+                mesh.vertices = vertices;
+                mesh.triangles = triangles;
+                mesh.uv = uvs;
             }
             int i = 0;
             float deltaTime3D = MagicTtSingleton<TimeManager>.instance.DeltaTime3D;
