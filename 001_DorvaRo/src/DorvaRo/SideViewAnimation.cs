@@ -256,7 +256,7 @@ public class SideViewAnimation : MonoBehaviour {
         // is within the app count. E.g. 6 apps show items1[0] and items1[1] and no items2.
         if (this._image != null)
         {
-            this._image.fillAmount = 1f;
+            this._image.fillAmount = this._endFillAmount;
             this._curvedUIVertexEffect.SetDirty();
             for (int i = 0; i < items1.Count; i++)
             {
