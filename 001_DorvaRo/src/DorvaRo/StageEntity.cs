@@ -89,10 +89,6 @@ namespace DorvaRo
 			t.localPosition  = _model.position;
 			t.localEulerAngles = Vector3.zero;
 			t.gameObject.SetActive(true);
-            if (_model.loadFinish != null)
-            {
-                _model.loadFinish(_model.id);
-            }		
 			gameObject.SetActive(false);
             if (_model.loadFinish != null)
             {
