@@ -53,7 +53,7 @@ namespace DorvaRo
                     {
                         ViewInfo viTp = App.UIMgr.GetTopStackView();
                         // Landscape data is bound only if the same view is still on top. The
-                        // content and list are set either way.
+                        // content and list are set whenever the response carries data.
                         if (viewInfo.viewId == viTp.viewId)
                         {
                             if (detailVo.data != null && detailVo.data.landscape_url != null)
@@ -64,6 +64,10 @@ namespace DorvaRo
                             {
                                 Debug.LogError("url = " + topicUrl + ", vo.data == null || vo.data.landscape_url == null ");
                             }
+                        }
+                        if (detailVo.data == null)
+                        {
+                            return;
                         }
                         _view.SetContentSimple(detailVo);
                         // A list item passes on its saved page. Left nav data keeps page 1.
