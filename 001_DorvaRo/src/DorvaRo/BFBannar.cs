@@ -79,8 +79,13 @@ namespace DorvaRo
         {
             base.OnEnable();
             _rect = GetComponent<RectTransform>();
-            _currentRawImageIndex = 0;
-            _nextRawImageIndex = 1;
+            if (_bannars != null && _maxRawImageCount > 1)
+            {
+                _rawImageList[_currentRawImageIndex].anchoredPosition = _rawIamgeInitPos;
+                _rawImageList[_currentRawImageIndex].sizeDelta = _scale;
+                _rawImageList[_nextRawImageIndex].sizeDelta = Vector2.zero;
+                loopCoroutine = StartCoroutine(RunCor());
+            }
 
             StartCoroutine(MaskSetCor());
         }

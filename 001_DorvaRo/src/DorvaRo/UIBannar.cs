@@ -64,8 +64,13 @@ public class UIBannar : MonoBehaviour
 
     public void OnEnable()
     {
-        _currentRawImageIndex = 0;
-        _nextRawImageIndex = 1;
+        if (this.m_data != null && _maxRawImageCount > 1)
+        {
+            _rawImageList[_currentRawImageIndex].anchoredPosition = _rawIamgeInitPos;
+            _rawImageList[_currentRawImageIndex].sizeDelta = _scale;
+            _rawImageList[_nextRawImageIndex].sizeDelta = new Vector2(0, 0);
+            this.loopCoroutine = StartCoroutine(RunCor());
+        }
     }
 
     public void OnDisable()
@@ -121,6 +126,8 @@ public class UIBannar : MonoBehaviour
             if (i == 0 && _rawImageList.Count == 0)
             {
                 this.m_utilsView.AddTexture(rawImage.gameObject, bannars[i].picUrl);
+                rImage1.sizeDelta = _scale;
+                rImage1.anchoredPosition = _rawIamgeInitPos;
                 _rawImageList.Add(rImage1);
                 BFButton button = rawImage.gameObject.GetComponent<BFButton>();
                 if (button != null)
