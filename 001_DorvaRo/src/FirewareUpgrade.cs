@@ -73,10 +73,12 @@ public class FirewareUpgrade
 
     static void OnFirewareUpdateCallback(FirewareType obj, FirewareUpgradeMode mode)
     {
-        // In the waiting branch obj and mode are not stored. WaitFirewareUpgrade later reopens the
+        // In the waiting branch obj and mode are stored. WaitFirewareUpgrade later reopens the
         // hint with the last stored type and mode.
         if (GALVETIXViewManager.Instance.IsPopViewJoystick) //当前是否有手柄升级弹出框，如果有设置为true，等该弹出框进行升级操作
         {
+            CurrentFirewareType = obj;
+            _currentUpgradeMode = mode;
             IsWaitingUpgrade = true;
         }
         else
