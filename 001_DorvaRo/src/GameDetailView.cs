@@ -236,6 +236,10 @@ public class GameDetailView : BaseView
                 {
                     App.Notifier.SendNotification("StartApp", _vo.data.package_name);
                 }
+                else if (bfDownloadBtn.gameDownloadType == GameDownloadStateType.Install)
+                {
+                    App.Notifier.SendNotification("OpenInstallConfirmView", _vo.data.res_id, _vo.data.type, _vo.data.title);
+                }
             }
         };
 
