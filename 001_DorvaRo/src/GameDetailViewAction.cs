@@ -54,8 +54,9 @@ public class GameDetailViewAction : BaseViewAction
                         if (detailVo.data == null)
                         {
                             Debug.LogError("vo.url.contents is null : '" + vo.url.contents + "'");
+                            return;
                         }
-                        // SetContent runs even when data is null, and it reads vo.data right away.
+                        // SetContent runs only when data is present, and it reads vo.data right away.
                         _view.SetContent(detailVo);
                     });
                 }
