@@ -231,8 +231,8 @@ public class GameQualityManager : DorvaRo.MagicTtSingleton<GameQualityManager>
 	}
 
 	/// <summary>
-	/// Clears the named layers from a light's or camera's culling mask; both the cull and not-cull
-	/// lists only remove bits, and nothing here adds layers back.
+	/// Clears the cull-list layers from a light's or camera's culling mask, and adds the not-cull
+	/// list layers back to it.
 	/// </summary>
 	public void RegisterCullLayers (GameObject obj, PQualityType type)
 	{
@@ -263,7 +263,7 @@ public class GameQualityManager : DorvaRo.MagicTtSingleton<GameQualityManager>
 			{
 				string[] notCullLayerStrs = notCullLayers.Split(new char[1]{','});
 				for(int i=0;i<notCullLayerStrs.Length;i++)
-					light.cullingMask &= ~(1 << LayerMask.NameToLayer(notCullLayerStrs[i]));
+					light.cullingMask |= (1 << LayerMask.NameToLayer(notCullLayerStrs[i]));
 			}
 			
 			break;
@@ -287,7 +287,7 @@ public class GameQualityManager : DorvaRo.MagicTtSingleton<GameQualityManager>
 			{
 				string[] notCullLayerStrs = cameraNotCullLayers.Split(new char[1]{','});
 				for(int i=0;i<notCullLayerStrs.Length;i++)
-					camera.cullingMask &= ~(1 << LayerMask.NameToLayer(notCullLayerStrs[i]));
+					camera.cullingMask |= (1 << LayerMask.NameToLayer(notCullLayerStrs[i]));
 			}
 			break;
 		}
