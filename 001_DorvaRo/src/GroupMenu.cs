@@ -262,7 +262,7 @@ public class GroupMenuPanel : BFSelectablePanel
         {
             // Focusing a header fills the next row with its children; deeper rows left from an
             // earlier path stay as they are.
-            var newRow = GetMenuRow(menu.m_data, menu.m_data.GetMenuLevel() + 1);
+            var newRow = GetMenuRow(menu.m_data, menu.m_data.GetMenuLevel());
             newRow.gameObject.SetActive(true);
             menu.m_subMargin = newRow.transform;
             newRow.parentPanel = menu;
