@@ -28,15 +28,16 @@ public class HorizonJsonCombine
         if (receiveBody == null)
         {
             Debug.LogError("Receive body is null");
+            return null;
         }
 
         // When "action=" is absent, IndexOf gives -1 and x becomes 6, so the key file name is cut
         // from the seventh character onward.
         int x = queryString.IndexOf("action=") + "action=".Length;
-        // With no '&' after the action, end stays at x and the file name comes out empty; the loop
-        // only moves end when a later parameter exists.
-        int start = x, end = x;
-        for (int i = end; i < queryString.Length; ++i)
+        // With no '&' after the action, end stays at the end of the string and the file name runs to
+        // it; the loop only moves end when a later parameter exists.
+        int start = x, end = queryString.Length;
+        for (int i = start; i < queryString.Length; ++i)
         {
             if (queryString[i] == '&')
             {
@@ -83,8 +84,8 @@ public class HorizonJsonCombine
             {
                 index = 0;
             }
-            Debug.LogError("1. Not match, Exp Position : \n arrayIndex : " + c + " : Position :" + receiveBody.Substring(index, 50).ToString() + "(---@_" +
-                builder.ToString().Substring(builder.Length - 30, 30) + "_@---)" + receiveBody.Substring(index + 50, 100).ToString());
+            Debug.LogError("1. Not match, Exp Position : \n arrayIndex : " + c + " : Position :" + SafeSubstring(receiveBody, index, 50) + "(---@_" +
+                SafeSubstring(builder.ToString(), builder.Length - 30, 30) + "_@---)" + SafeSubstring(receiveBody, index + 50, 100));
             Debug.LogError("2. Not match, Receive Body : \n" + receiveBody);
             Debug.LogError("3. Not match, BuilderString Place : " + builder.ToString());
             Debug.LogError("4. Not match, Excepiton Msg : \n" + exception.ToString());
@@ -179,6 +180,10 @@ public class HorizonJsonCombine
             return;
         }
         eatWhitespace(valueChars, ref charIndex);
+        if (charIndex > valueChars.Length - 1)
+        {
+            return;
+        }
 
         // Only a '{' at position 0 opens the root object, which gets no key because the root is
         // anonymous.
@@ -306,6 +311,12 @@ public class HorizonJsonCombine
             arrayIndex = info.arrayIndex;
             Parse(keyDict, valueChars, ref charIndex, info.objectKeyName, ref arrayIndex);
         }
+    }
+
+    private static string SafeSubstring(string s, int start, int length)
+    {
+        start = Math.Max(0, Math.Min(start, s.Length));
+        return s.Substring(start, Math.Min(length, s.Length - start));
     }
 
     public static bool IsData(char c)
