@@ -29,7 +29,7 @@ namespace ICode.Actions.UnityNetworking
 			base.OnEnter();
 			
 			// Linear search by ID; an unknown ID yields null and nothing is spawned.
-			var conns=from c in NetworkServer.connections where c.connectionId==connectionId.Value select c;
+			var conns=from c in NetworkServer.connections where c!=null && c.connectionId==connectionId.Value select c;
 			var conn=conns.FirstOrDefault();
 			
 			if (conn!=null)

@@ -22,7 +22,7 @@ namespace ICode.Actions.UnityNetworking
 			base.OnEnter();
 			
 			// When several connections match, only the first found is used.
-			var conns=from c in NetworkServer.connections where c.connectionId==connectionId.Value select c;
+			var conns=from c in NetworkServer.connections where c!=null && c.connectionId==connectionId.Value select c;
 			var conn=conns.FirstOrDefault();
 			
 			// An unknown ID does nothing, but the action still finishes.

@@ -21,7 +21,7 @@ namespace ICode.Actions.UnityNetworking
 			base.OnEnter();
 			
 			// Connection looked up by ID; the first match wins.
-			var conns=from c in NetworkServer.connections where c.connectionId==connectionId.Value select c;
+			var conns=from c in NetworkServer.connections where c!=null && c.connectionId==connectionId.Value select c;
 			var conn=conns.FirstOrDefault();
 			
 			// An unknown connection ID is ignored, and the action still finishes.
