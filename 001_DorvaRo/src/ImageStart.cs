@@ -131,17 +131,22 @@ public class ImageStart : MonoBehaviour {
                             Debug.LogError("Processing the request Timed Out!");
                             break;
                     }
+                    if (Loading != null && !(req.State == HTTPRequestStates.Finished && resp.IsSuccess))
+                        Loading.GetComponent<LoadingProgress>().HideLoadingProgress();
                     return;
                 }) { OnProgress = OnDownloadProgress }.Send();
             }
         }
 
-        // A file URL is passed to File.Exists as it stands, and nothing happens when it is not
+        // A file URL is converted to its local path, and nothing happens when it is not
         // found.
         if (_mUrl.StartsWith("file"))
         {
-            if (File.Exists(_mUrl))
-                PicturePlayView.Instance.AroundTextureSetting(AddLocalTexture(_mUrl));
+            string localPath = new Uri(_mUrl).LocalPath;
+            if (Loading != null)
+                Loading.GetComponent<LoadingProgress>().HideLoadingProgress();
+            if (File.Exists(localPath))
+                PicturePlayView.Instance.AroundTextureSetting(AddLocalTexture(localPath));
         }
     }
 
