@@ -59,14 +59,15 @@ public class LoginProxy : BaseProxy
 	}
 	public void OnLoginRequest(LoginVO vo)
 	{
-        DebugHelper.Log("vo.user_id : " + vo.user_id);
-		
 		App.ProxyMgr.RemoveFinishHttpRequest();
 
 		if(vo == null)
 		{
 			UnityEngine.Debug.LogError ("OnLoginRequest");
+			return;
 		}
+
+        DebugHelper.Log("vo.user_id : " + vo.user_id);
 		
 		if(vo.success)
 		{
@@ -436,6 +437,9 @@ public class LoginProxy : BaseProxy
 		else if (result.zs == ZipStatus.Error)
 		{
 			Horizon.Debug.Log("ERROR:LoginProxy.OnUnZipBaseTwoCompleted, error = " + result.message);
+
+			ResUpdateCheckEvent ev = new ResUpdateCheckEvent("ResUpdateCheck");
+			App.EventMgr.SendEvent(ev);
 		}
 	}
 
@@ -481,6 +485,9 @@ public class LoginProxy : BaseProxy
 		{
 			DebugHelper.Log("ERROR:LoginProxy.OnUnZipCompleted, error = " + result.message);
 			Horizon.Debug.Log("ERROR:LoginProxy.OnUnZipCompleted, error = " + result.message);
+
+			App.Notifier.SendNotification("CloseLoadingActionView");
+			App.Instance.LoginSuccess();
 		}
 	}
 	
