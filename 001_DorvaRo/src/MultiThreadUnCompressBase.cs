@@ -72,6 +72,9 @@ public abstract class MultiThreadUnCompressBase
 			foreach (var element in _unZipCallbackDict) {
 				if (element.Key.pckName == fileName) {
 					UnityEngine.Debug.LogError ("Duplicate unzip file name = " + fileName);
+					if (element.Key.entryName == entryName) {
+						_unZipCallbackDict [element.Key] += callback;
+					}
 					return;
 				}
 			}
