@@ -88,6 +88,9 @@ public class MultiThread7zper : MultiThreadUnCompressBase
             else if (result.zs == SevenZipStatus.Fail)
             {
                 Horizon.Debug.Log("ERROR:LoginProxy.OnUnZipBaseTwoCompleted, error = " + result.message);
+                var failCompletedEvent = new OTA_UnZiper.UnZipCompleteEvent("CommonUnZipCallback");
+                failCompletedEvent.fileName = pckInfo;
+                App.EventMgr.SendEvent(failCompletedEvent);
             }
         });
 	}

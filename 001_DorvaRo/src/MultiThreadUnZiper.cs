@@ -49,6 +49,7 @@ public class MultiThreadUnZiper : MultiThreadUnCompressBase
                 Directory.CreateDirectory(tempPath);
             }
         }
+        bool completeSent = false;
         try
         {
             UnityEngine.Debug.LogError("SharpZipToolkit.UnZipToFolder......... filePath : " + filePath + "\n tempPath : " + tempPath);
@@ -69,6 +70,7 @@ public class MultiThreadUnZiper : MultiThreadUnCompressBase
 
                     var unzipCompletedEvent = new OTA_UnZiper.UnZipCompleteEvent("CommonUnZipCallback");
                     unzipCompletedEvent.fileName = pckInfo;
+                    completeSent = true;
                     App.EventMgr.SendEvent(unzipCompletedEvent);
                 }
                 else if (result.zs == ZipStatus.Processing)
@@ -82,12 +84,23 @@ public class MultiThreadUnZiper : MultiThreadUnCompressBase
                 {
                     HDebug.Log("ERROR:LoginProxy.OnUnZipBaseTwoCompleted, error = " + result.message);
                     Horizon.Debug.Log("ERROR:LoginProxy.OnUnZipBaseTwoCompleted, error = " + result.message);
+                    var failCompletedEvent = new OTA_UnZiper.UnZipCompleteEvent("CommonUnZipCallback");
+                    failCompletedEvent.fileName = pckInfo;
+                    completeSent = true;
+                    App.EventMgr.SendEvent(failCompletedEvent);
                 }
             });
         }
         catch (Exception e)
         {
             UnityEngine.Debug.LogError(e.ToString());
+            if (!completeSent)
+            {
+                var errorCompletedEvent = new OTA_UnZiper.UnZipCompleteEvent("CommonUnZipCallback");
+                errorCompletedEvent.fileName = pckInfo;
+                completeSent = true;
+                App.EventMgr.SendEvent(errorCompletedEvent);
+            }
         }
 	}
 }
