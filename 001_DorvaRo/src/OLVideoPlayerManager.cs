@@ -329,9 +329,8 @@ public class OLVideoPlayerManager : VideoPlayerManager
 
     public void OnLiveSteamInfo(LiveSteamInfo steam)
     {
-        // Only playLive is handled here. LoadPartnerLive sets partnerLive before calling this, so
-        // that path returns at once.
-        if (CurVideoType != OLVideoPlayerManager.VIDEO_TYPE.playLive) return;
+        // Only playLive and partnerLive are handled here.
+        if (CurVideoType != OLVideoPlayerManager.VIDEO_TYPE.playLive && CurVideoType != OLVideoPlayerManager.VIDEO_TYPE.partnerLive) return;
 
         string url = getLiveQualityUrl(steam);
         // The URL is resolved before the null check, which works because getLiveQualityUrl returns
