@@ -366,6 +366,8 @@ public class Online360MovieDetailView : BaseView
     /// </summary>
     public void Refresh(int id)
     {
+        if (_vo == null || _vo.data.res_id.ToString() != id.ToString())
+            return;
         GameObject playBtn = GetChild("PlayBtn", gameObject);
         playBtn.SetActive(true);
         GameObject DownloadController = GetChild("DownloadController", gameObject);
