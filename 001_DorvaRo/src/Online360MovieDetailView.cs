@@ -428,7 +428,7 @@ public class Online360MovieDetailViewAction : BaseViewAction
                     if (topView == null)
                         return;
                     // Landscape data is attached only while this view is still on top. SetContent
-                    // below runs in either case.
+                    // below runs in either case when the reply has data.
                     if (curViewInfo.viewId == topView.viewId)
                     {
                         if (detailVo.data != null && detailVo.data.landscape_url != null)
@@ -440,7 +440,10 @@ public class Online360MovieDetailViewAction : BaseViewAction
                             UnityEngine.Debug.LogError("url = " + vo1.url.contents + ", vo.data == null || vo.data.landscape_url == null ");
                         }
                     }
-                    _view.SetContent(detailVo);
+                    if (detailVo.data != null)
+                    {
+                        _view.SetContent(detailVo);
+                    }
                 }, param);
                 
                 break;
@@ -453,7 +456,7 @@ public class Online360MovieDetailViewAction : BaseViewAction
                 int type = (int)((object[])notification.Data)[0];
                 int id = (int)((object[])notification.Data)[1];
                 // Only refresh notifications of type 4 reach this view.
-                if (type == 4)
+                if (type == 4 && _view != null)
                 {
                     _view.Refresh(id);
                 }

@@ -127,7 +127,10 @@ public class OnlineLiveDetailViewAction : BaseViewAction
                             Debug.LogError("url = " + vo1.url.contents + ", vo.data == null || vo.data.landscape_url == null ");
                         }
                     }
-                    _view.SetContent(detailVo, vo1.url.contents);
+                    if (detailVo.data != null)
+                    {
+                        _view.SetContent(detailVo, vo1.url.contents);
+                    }
                 });
                 break;
         }

@@ -130,7 +130,8 @@ public class OnlineMovieDetailViewAction : BaseViewAction
                 VideoViewparam param = new VideoViewparam();
                 param.SetReportData(vo1.url.contents, "detail", 0);
                 // The top view is taken before the request, so landscape data is attached only if
-                // this view is still on top when the reply comes. SetContent runs either way.
+                // this view is still on top when the reply comes. SetContent runs either way when
+                // the reply has data.
                 ViewInfo curViewInfo = App.UIMgr.GetTopStackView();
                 App.ProxyMgr.GetProxy<CommonDetailViewProxy>().GetDetailMoviePageInfo(vo1.url.contents, (DetailMoviePageVO detailVo) =>
                 {
@@ -146,7 +147,10 @@ public class OnlineMovieDetailViewAction : BaseViewAction
                             Debug.LogError("url = " + vo1.url.contents + ", vo.data == null || vo.data.landscape_url == null ");
                         }
                     }
-                    _view.SetContent(detailVo);
+                    if (detailVo.data != null)
+                    {
+                        _view.SetContent(detailVo);
+                    }
                 },param);
                 break;
             case "ClickOnlineMovieDetailMoreBtn":

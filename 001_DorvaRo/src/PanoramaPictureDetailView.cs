@@ -114,9 +114,12 @@ public class PanoramaPictureDetailViewAction : BaseViewAction
                             }
                         }
                         
-                        // SetContent runs even when the top view changed or data was missing; a
-                        // null detailVo.data would throw inside SetContent.
-                        _view.SetContent(detailVo);
+                        // SetContent runs even when the top view changed, but only when data is
+                        // present, as it reads detailVo.data right away.
+                        if (detailVo.data != null)
+                        {
+                            _view.SetContent(detailVo);
+                        }
                     });
 
                     break;

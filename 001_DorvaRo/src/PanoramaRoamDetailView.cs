@@ -155,7 +155,10 @@ public class PanoramaRoamDetailViewAction : BaseViewAction
                             }
                         }
 
-                        _view.SetContent(detailVo);
+                        if (detailVo.data != null)
+                        {
+                            _view.SetContent(detailVo);
+                        }
                     });
                     break;
                 }
