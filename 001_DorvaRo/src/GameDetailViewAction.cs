@@ -66,7 +66,7 @@ public class GameDetailViewAction : BaseViewAction
                 int type = (int)((object[])notification.Data)[0];
                 int id_Im = (int)((object[])notification.Data)[1];
                 // Only game types 6 and 7 refresh; id_Im is passed on but Refresh only logs it.
-                if (type == 7 || type == 6)
+                if ((type == 7 || type == 6) && _view != null)
                 {
                     _view.Refresh(id_Im);
                 }

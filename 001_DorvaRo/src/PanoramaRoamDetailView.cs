@@ -168,10 +168,10 @@ public class PanoramaRoamDetailViewAction : BaseViewAction
                     // page.
                     int type = (int)((object[])notification.Data)[0];
                     int resId = (int)((object[])notification.Data)[1];
-                    if (type == 3)
+                    if (type == 3 && _view != null)
                     {
-                        // _view is set only by the Open case; if this notification arrives before
-                        // any Open, _view is null and the call throws.
+                        // _view is set only by the Open case; before any Open there is no page
+                        // to refresh.
                         _view.Refresh(resId);
                     }
                     break;
