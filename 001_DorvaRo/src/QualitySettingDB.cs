@@ -47,6 +47,12 @@ public class QualitySettingDB : PersitentBase
 		
 		//更新读取的本地缓存
 		DeviceInfo deviceInfo = this.GetData<DeviceInfo>(_tableName);
+		if (deviceInfo == null) {
+			deviceInfo = new DeviceInfo();
+		}
+		if (deviceInfo.device == null) {
+			deviceInfo.device = new DeviceQualityInfo[0];
+		}
 		
 		bool includeFlag = false;
 		for (int i=0; i<deviceInfo.device.Length; i++) {
