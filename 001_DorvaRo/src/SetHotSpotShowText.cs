@@ -46,7 +46,7 @@ public class SetHotSpotShowText : MonoBehaviour {
 
         // The position is read after reparenting, so it is the rest offset that FlipScreen later
         // rotates.
-        tp = transform.position;
+        tp = transform.localPosition;
 
     }
 
@@ -88,8 +88,8 @@ public class SetHotSpotShowText : MonoBehaviour {
 
         {
 
-            // Passing false for _tag skips restoring a hotspot, because with no hit object go is
-            // null.
+            // Passing false for _tag skips reading go, which is null with no hit; the last hovered
+            // hotspot is still restored through m_HS.
             SetHotSpot(false,false);          
 
         }
@@ -167,6 +167,13 @@ public class SetHotSpotShowText : MonoBehaviour {
         {
 
             m_ShowText.SetActive(false);
+
+            if (m_HS != null)
+            {
+                m_HS.SetHotSpotTexture(m_HS.m_HotSpotNormal);
+                m_HS.SharderSetting(true);
+                m_HS = null;
+            }
 
             if (_tag)
 
