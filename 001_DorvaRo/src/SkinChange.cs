@@ -69,11 +69,12 @@ public class SkinChange : MonoBehaviour
         {
             // Repeating the saved skin is skipped; a preview always runs and leaves the saved
             // index unchanged.
-            if (CurrentIndex == index)
+            if (CurrentIndex == index && tempIndex == index)
             {
                 return;
             }
             CurrentIndex = index;
+            tempIndex = index;
         }
         else
         {

@@ -74,11 +74,12 @@ public class SkinManager : MonoBehaviour
         if (isStore)
         {
             // Repeating the saved skin is skipped; a preview always runs.
-            if (CurrentIndex == index)
+            if (CurrentIndex == index && tempIndex == index)
             {
                 return;
             }
             CurrentIndex = index;
+            tempIndex = index;
         }
         else
         {
