@@ -395,7 +395,7 @@ public class UIManager : MonoBehaviour, IBaseEventAction
                         Debug.LogError("Create ViewName : " + name + "is not exist in Hierarchy or Bundle, or Resources/UI !");
                         return null;
                     }
-                    viewObj = GameObject.Instantiate(_allSceneViewsOriginPool[name]);
+                    viewObj = GameObject.Instantiate(viewObj);
                 }
                 
             }
@@ -727,6 +727,7 @@ public class UIManager : MonoBehaviour, IBaseEventAction
 
         if (bindPanel == null)
         {
+            _tempDictViewsName.Clear();
             return;
         }
 
@@ -937,6 +938,7 @@ public class UIManager : MonoBehaviour, IBaseEventAction
 
         if (bindPanel == null)
         {
+            _tempDictViewsName.Clear();
             return;
         }
 
@@ -980,6 +982,7 @@ public class UIManager : MonoBehaviour, IBaseEventAction
             ViewInfo currentInfo = stack.Peek();
             if (currentInfo != null && currentInfo.viewName != null && currentInfo.viewName == name && currentInfo.viewPanel.IsShow)
             {
+                _CanvasRoot = GameObject.Find("MainCanvas/Root");
                 return currentInfo;
             }
         }
@@ -987,6 +990,7 @@ public class UIManager : MonoBehaviour, IBaseEventAction
         Horizon.Debug.Log("OpenView(" + name + ", " + keepShowPrevious + ")");
 
         GameObject toViewObj = this.CreateView(name);
+        _CanvasRoot = GameObject.Find("MainCanvas/Root");
         if (null != toViewObj)
         {
             BFUIPanel toShowViewPanel = toViewObj.GetComponent<BFUIPanel>();
@@ -1295,16 +1299,14 @@ public class UIManager : MonoBehaviour, IBaseEventAction
         Horizon.Debug.Log("CloseToView: " + name);
         while (_views.Count > 0)
         {
-            ViewInfo info = _views.Pop();
-            ViewCloseBack(info);
-
-            if (info.viewName.Equals(name) && _views.Count > 0)
+            if (_views.Peek().viewName.Equals(name))
             {
-                _views.Pop();
                 this.OpenView(name);
 
                 return;
             }
+
+            ViewCloseBack(_views.Pop());
         }
 
         Horizon.Debug.LogWarning("Warning: View " + name + " is not in the view stack!!!!");
@@ -1376,9 +1378,8 @@ public class UIManager : MonoBehaviour, IBaseEventAction
             ViewInfo info = _popups.Pop();
             ViewCloseBack(info);
 
-            if (info.viewName.Equals(name) && _popups.Count > 0)
+            if (info.viewName.Equals(name))
             {
-                _popups.Pop();
                 OpenPopup(name);
 
                 UnBlockUiIfNeeded();
