@@ -13,6 +13,10 @@ public class UncompressQueueManager
     }
 
     public void UncompressQueueStart(List<string> fileList, System.Action allFinishCallback) {
+        if (fileList.Count == 0) {
+            allFinishCallback ();
+            return;
+        }
         for (int counter = 0; counter < fileList.Count; counter++) {
             if (App.PckCheckerMgr.IsLocalPckNeedUpdate (fileList [counter])) { 
                 string tempPath = App.PckCheckerMgr.CacheResFolder + "/temp";
