@@ -80,7 +80,7 @@ public class VerticalVersionRedirectCenterAction : BaseViewAction
                         ViewInfo vi = new ViewInfo();
 
                         vi.SetBindRequestData(cData, NotificationDef.VerticalRedirectOneMsg);
-                        vi.SetHorizonalVersionData(int.Parse(cData.type), int.Parse(cData.subType), cData.detailUrl, string.Empty, string.Empty, null);
+                        vi.SetHorizonalVersionData(int.Parse(cData.type), string.IsNullOrEmpty(cData.subType) ? 10000 : int.Parse(cData.subType), cData.detailUrl, string.Empty, string.Empty, null);
 
                         App.UIMgr.AddStackViewInfo(vi);
                     }
