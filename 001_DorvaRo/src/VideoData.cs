@@ -19,8 +19,6 @@ public class OnlineVideoPlayHistory
 
     /// <summary>
     /// Every key is read and parsed without checks, so a missing key or a non-numeric value throws.
-    /// ToJson writes "movie_img_vertical", but this constructor never reads it, so VPictureUrl
-    /// stays null after a round trip.
     /// </summary>
     public OnlineVideoPlayHistory(JsonData data)
     {
@@ -28,12 +26,12 @@ public class OnlineVideoPlayHistory
         Name = data["movie_title"].ToString();
         SetCount = int.Parse(data["total"].ToString());
         PictureUrl = data["movie_img"].ToString();
+        VPictureUrl = data["movie_img_vertical"].ToString();
         PlayUrl = data["play_url"].ToString();
-        // Duration and TypeId are floats but are parsed as int here, so a stored value like "12.5"
-        // fails to parse.
-        Duration = int.Parse(data["duration"].ToString());
+        // Duration and TypeId are floats, so they are parsed as float here.
+        Duration = float.Parse(data["duration"].ToString());
         VideoDuration = int.Parse(data["video_duration"].ToString());
-        TypeId = int.Parse(data["typeid"].ToString());
+        TypeId = float.Parse(data["typeid"].ToString());
         Is3D = byte.Parse(data["is_3d"].ToString());
         LastPlayDate = long.Parse(data["lastPlayDate"].ToString());
         LastSetIndex = int.Parse(data["lastIndex"].ToString());
@@ -72,20 +70,26 @@ public class OnlineVideoPlayHistory
 
     public string ToJson()
     {
-        // The string is built by hand and nothing is escaped. A quote or backslash in Name,
-        // Actors, Topic or any other text field makes the output invalid JSON. Score is written
-        // without quotes, so an empty or non-numeric Score also breaks the JSON. Placeholders 18
+        // The string is built by hand. Quotes and backslashes in text fields are escaped, and
+        // Score is written as a number, without quotes. Placeholders 18
         // and 19 appear out of order but match the argument list.
         string json = string.Format(
             "{{\"movie_id\":{0}, \"movie_title\":\"{1}\", \"movie_img\":\"{2}\", \"duration\":{3}, \"video_duration\":{18}," +
             "\"typeid\":{4}, \"is_3d\":{5}, \"lastPlayDate\":{6}, \"lastIndex\":{7}, \"lastPlaytime\":{8}, \"finish\":{9}, \"seq_str\":\"{10}\"," +
             " \"score\":{11}, \"play_time\":\"{12}\", \"play_url\":\"{13}\", \"cate\":\"{14}\", \"actors\":\"{15}\",\"video_title\":\"{16}\"," +
             " \"total\":{17}, \"movie_img_vertical\":\"{19}\"}}",
-            Id, Name, PictureUrl, Duration, TypeId, Is3D, LastPlayDate, LastSetIndex, LastPlayProgress, Finished, LastestSet,
-            Score, IssueTime, PlayUrl, Category, Actors, Topic, SetCount, VideoDuration, VPictureUrl);
+            Id, EscapeJson(Name), EscapeJson(PictureUrl), Duration, TypeId, Is3D, LastPlayDate, LastSetIndex, LastPlayProgress, Finished, EscapeJson(LastestSet),
+            Score, EscapeJson(IssueTime), EscapeJson(PlayUrl), EscapeJson(Category), EscapeJson(Actors), EscapeJson(Topic), SetCount, VideoDuration, EscapeJson(VPictureUrl));
 
         DebugHelper.Log("zl->temp:" + json);
         return json;
+    }
+
+    private static string EscapeJson(string s)
+    {
+        if (s == null)
+            return null;
+        return s.Replace("\\", "\\\\").Replace("\"", "\\\"");
     }
 }
 
