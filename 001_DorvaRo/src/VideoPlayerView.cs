@@ -478,11 +478,10 @@ public class VideoPlayerView : BaseView
     {
 		GameObject menu = GetChild("Menu3DType", m_leftMenu);
 		if (m_param != null) {
-			// On refresh, 2D maps to Mode_Sphere360 here, but clicking the 2D node maps it to
-			// Mode_Rect; the two paths do not agree.
+			// On refresh, 2D maps to Mode_Rect here, the same as clicking the 2D node.
 			if (m_3dType == Video3DType.Video2D) {
 				m_param.mVideo3DType = Video3DType.Video2D;
-				m_param._videoModelType = VideoModelType.Mode_Sphere360;
+				m_param._videoModelType = VideoModelType.Mode_Rect;
 			} else if (m_3dType == Video3DType.VideoLR3D) {
 				m_param.mVideo3DType = Video3DType.VideoLR3D;
 				m_param._videoModelType = VideoModelType.Mode_Sphere180;
