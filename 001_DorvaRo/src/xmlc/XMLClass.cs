@@ -26,7 +26,7 @@ using System;
             XmlSerializer xs = new XmlSerializer(typeof(bftour));
 
             //打开获取文件xml流 
-            using (FileStream fs = new FileStream(xmlFilePath, FileMode.Open))
+            using (FileStream fs = new FileStream(xmlFilePath, FileMode.Open, FileAccess.Read))
             {
                 //创建一个XmlReader对象 
                 using (XmlReader reader = XmlReader.Create(fs))
@@ -44,7 +44,7 @@ using System;
             {
 
                 // Returns the first entry with that name, so later duplicates are ignored.
-                var res = (from pet in m_bftour.include where pet.name == makeName select pet).FirstOrDefault();
+                var res = (from pet in m_bftour.include ?? new bftourInclude[0] where pet.name == makeName select pet).FirstOrDefault();
                 if (res != null)
                 {
                     return res;
@@ -60,7 +60,7 @@ using System;
             if (m_bftour != null)
             {
 
-                var res = (from pet in m_bftour.scene where pet.name == makeName select pet).FirstOrDefault();
+                var res = (from pet in m_bftour.scene ?? new bftourScene[0] where pet.name == makeName select pet).FirstOrDefault();
                 if (res != null)
                 {
                     return res;
@@ -78,7 +78,7 @@ using System;
             if (m_bftour != null)
             {
 
-                var res = (from pet in m_bftour.include where pet.name == makeName select pet).FirstOrDefault();
+                var res = (from pet in m_bftour.include ?? new bftourInclude[0] where pet.name == makeName select pet).FirstOrDefault();
                 if (res != null)
                 {
                     return res;
