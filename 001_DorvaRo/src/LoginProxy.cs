@@ -314,7 +314,8 @@ public class LoginProxy : BaseProxy
 			}
 			
 			// 删除配置索引文件
-			File.Delete(src_configIndexFileFullPath);
+			else
+				File.Delete(src_configIndexFileFullPath);
 		}
 		
 		
@@ -332,7 +333,8 @@ public class LoginProxy : BaseProxy
 			}
 			
 			// 删除Asset Map文件文件
-			File.Delete(src_assetMapFileFullPath);
+			else
+				File.Delete(src_assetMapFileFullPath);
 		}
 		
 		// 3. Bundle Map索引文件合并
@@ -349,7 +351,8 @@ public class LoginProxy : BaseProxy
 			}
 			
 			// 删除Bundle Map文件文件
-			File.Delete(src_bundleMapFileFullPath);
+			else
+				File.Delete(src_bundleMapFileFullPath);
 		}
 		
 		// 4. Bundle Meta索引文件合并
@@ -366,7 +369,8 @@ public class LoginProxy : BaseProxy
 			}
 			
 			// 删除Bundle Met文件文件
-			File.Delete(src_bundleMetFileFullPath);
+			else
+				File.Delete(src_bundleMetFileFullPath);
 		}
 
 		string dest_bundleAnimFileFullPath = App.ResUpdateMgr.CacheFolder + "/" + SysDef.BUNDLE_ANIM_FILE;
@@ -382,7 +386,8 @@ public class LoginProxy : BaseProxy
 			}
 			
 			// 删除Bundle Anim文件文件
-			File.Delete(src_bundleAnimFileFullPath);
+			else
+				File.Delete(src_bundleAnimFileFullPath);
 		}
 		
 		// 5. 最后统一把更新的文件拷盖到当前缓存目录

@@ -150,7 +150,8 @@ public class ResIdxToolkit
                 Debug.Log("ERROR:old file = " + cacheConfigIndexFile);
                 Debug.Log("ERROR:new file = " + uncompressConfigIndexFile);
             }
-            File.Delete(uncompressConfigIndexFile);
+            else
+                File.Delete(uncompressConfigIndexFile);
         }
         // merge the new asset_map file
         string cacheAssetMapFile = cachePath + "/" + assetMapFile;
@@ -163,8 +164,8 @@ public class ResIdxToolkit
                 Debug.Log("ERROR:old file = " + cacheAssetMapFile);
                 Debug.Log("ERROR:new file = " + uncompressAssetMapFile);
             }
-            
-            File.Delete(uncompressAssetMapFile);
+            else
+                File.Delete(uncompressAssetMapFile);
         }
         // merge the new bundle_map file
         string cacheBundleMapFile = cachePath + "/" + bundleMapFile;
@@ -177,8 +178,8 @@ public class ResIdxToolkit
                 Debug.Log("ERROR:old file = " + cacheBundleMapFile);
                 Debug.Log("ERROR:new file = " + uncompressBundleMapFile);
             }
-
-            File.Delete(uncompressBundleMapFile);
+            else
+                File.Delete(uncompressBundleMapFile);
         }
         // merge the new bundle_met file
         string cacheBundleMetFile = cachePath + "/" + bundleMetFile;
@@ -191,8 +192,8 @@ public class ResIdxToolkit
                 Debug.Log("ERROR:old file = " + cacheBundleMetFile);
                 Debug.Log("ERROR:new file = " + uncompressBundleMetFile);
             }
-            
-            File.Delete(uncompressBundleMetFile);
+            else
+                File.Delete(uncompressBundleMetFile);
         }
         // merge the new bundle_anim file
         string cacheBundleAnimFile = cachePath + "/" + bundleAnimFile;
@@ -205,8 +206,8 @@ public class ResIdxToolkit
                 Debug.Log("ERROR:old file = " + cacheBundleAnimFile);
                 Debug.Log("ERROR:new file = " + uncompressBundleAnimFile);
             }
-            
-            File.Delete(uncompressBundleAnimFile);
+            else
+                File.Delete(uncompressBundleAnimFile);
         }
 
         // then, move all of the rest(downloaded bundles) to the cache path

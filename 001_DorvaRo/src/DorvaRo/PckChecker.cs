@@ -232,7 +232,8 @@ namespace DorvaRo
                     Horizon.Debug.Log("ERROR:old file = " + oldConfigIndexPath);
                     Horizon.Debug.Log("ERROR:new file = " + newConfigIndexPath);
                 }
-                File.Delete(newConfigIndexPath);
+                else
+                    File.Delete(newConfigIndexPath);
             }
             else
             {
@@ -248,7 +249,8 @@ namespace DorvaRo
                     Horizon.Debug.Log("ERROR:old file = " + oldAssetMapPath);
                     Horizon.Debug.Log("ERROR:new file = " + newAssetMapPath);
                 }
-                File.Delete(newAssetMapPath);
+                else
+                    File.Delete(newAssetMapPath);
             }
             else
             {
@@ -265,7 +267,8 @@ namespace DorvaRo
                     Horizon.Debug.Log("ERROR:old file = " + oldBundleMapPath);
                     Horizon.Debug.Log("ERROR:new file = " + newBundleMapPath);
                 }
-                File.Delete(newBundleMapPath);
+                else
+                    File.Delete(newBundleMapPath);
             }
             else
             {
@@ -282,7 +285,8 @@ namespace DorvaRo
                     Horizon.Debug.Log("ERROR:old file = " + oldBundleMetPath);
                     Horizon.Debug.Log("ERROR:new file = " + newBundleMetPath);
                 }
-                File.Delete(newBundleMetPath);
+                else
+                    File.Delete(newBundleMetPath);
             }
             else
             {
@@ -300,7 +304,8 @@ namespace DorvaRo
                     Horizon.Debug.Log("ERROR:old file = " + oldBundleAnimMetPath);
                     Horizon.Debug.Log("ERROR:new file = " + newBundleAnimMetPath);
                 }
-                File.Delete(newBundleAnimMetPath);
+                else
+                    File.Delete(newBundleAnimMetPath);
             }
             else
             {
@@ -317,7 +322,8 @@ namespace DorvaRo
                     Horizon.Debug.Log("ERROR:old file = " + oldBundleAtlaseMetPath);
                     Horizon.Debug.Log("ERROR:new file = " + newBundleAtlaseMetPath);
                 }
-                File.Delete(newBundleAtlaseMetPath);
+                else
+                    File.Delete(newBundleAtlaseMetPath);
             }
             else
             {
