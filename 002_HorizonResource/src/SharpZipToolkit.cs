@@ -42,6 +42,17 @@ public class SharpZipToolkit
         }
     }
 
+    // inflate (zlib) a buffer made by CompressBytes
+    public static byte[] UncompressBytes(byte[] data)
+    {
+        using(InflaterInputStream zs = new InflaterInputStream(new MemoryStream(data)))
+        using(MemoryStream ms = new MemoryStream())
+        {
+            zs.CopyTo(ms);
+            return ms.ToArray();
+        }
+    }
+
     // unzip every entry into the folder, reporting Processing per entry, then Completed or Error
     public static void UnZipToFolder(string filePath, string folder, UnZipCompletedHandler handler)
     {

@@ -551,7 +551,7 @@ public class ResLoader
             else
             {
                 Debug.Log("uncompress server file: " + name);
-                byte[] uncompressedData = SharpZipToolkit.CompressBytes(st.result);
+                byte[] uncompressedData = SharpZipToolkit.UncompressBytes(st.result);
                 File.WriteAllBytes(path, uncompressedData);
             }
 
@@ -604,7 +604,7 @@ public class ResLoader
         {
             Debug.Log("uncompress: " + path);
             byte[] data = File.ReadAllBytes(path);
-            byte[] uncompressedData = SharpZipToolkit.CompressBytes(data);
+            byte[] uncompressedData = SharpZipToolkit.UncompressBytes(data);
             File.WriteAllBytes(dst, uncompressedData);
         }
 
