@@ -258,6 +258,25 @@ public class CoreTests
     }
 
     [Fact]
+    public void GuestLoginUpdateOfAFileThatIsNoPackFinishes()
+    {
+        string version = SysDef.version;
+        BootWithLoginReply("\"update\":2,\"update_info\":[{\"version\":\"99.2.0\",\"resource\":[{\"load_url\":\"{server}" +
+            SysDef.RESOURCE_SERVER_GATEWAY + "index.json\"}]}]");
+        try
+        {
+            Heard heard = new Heard("CloseLoadingActionView");
+            App.ProxyMgr.GetProxy<LoginProxy>().LoginRequest("device-1");
+            Assert.True(TestProgram.StepUntil(() => SysDef.version == "99.2.0"));
+            Assert.True(heard.Count("CloseLoadingActionView") > 0);
+        }
+        finally
+        {
+            SysDef.version = version;
+        }
+    }
+
+    [Fact]
     public void GuestLoginWithoutUpdateKeepsTheResources()
     {
         BootWithLoginReply("\"update\":0,\"update_info\":[]");
@@ -291,6 +310,32 @@ public class CoreTests
         Assert.True(heard.Count("PostDownloadingProgress") > 0);
         Assert.True(heard.Count("PostUnZippingProgress") > 0);
         Assert.Equal("CloseLoadingActionView", heard.got[heard.got.Count - 1].Name);
+    }
+
+    [Fact]
+    public void ADamagedOtaPackStillEndsTheLoad()
+    {
+        string content = Path.Combine(Path.GetTempPath(), "corecontent-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(content, "upload/android/res"));
+        File.WriteAllText(Path.Combine(content, "upload/android/res/damaged.pck"), "not a pack");
+        TestProgram.Boot(content);
+        Heard heard = new Heard("CloseLoadingActionView");
+        Got got = new Got();
+        App.OTAUITextureManager.GetAsset("damaged", 1, got.Asset());
+        Assert.True(TestProgram.StepUntil(() => got.calls > 0));
+        Assert.NotEqual(ResLoadStatus.ST_OK, got.error);
+        Assert.Equal(1, heard.Count("CloseLoadingActionView"));
+    }
+
+    [Fact]
+    public void TwoLoadsFromOneCachedPackAreBothAnswered()
+    {
+        TestProgram.Boot(TestProgram.Data("core"));
+        File.Copy(Pack, Res("twice.pck"));   // in the cache, never unpacked
+        Got first = new Got(), second = new Got();
+        App.OTAUITextureManager.GetAsset("twice", 1, first.Asset());
+        App.OTAUITextureManager.GetAsset("twice", 1, second.Asset());
+        Assert.True(TestProgram.StepUntil(() => first.calls > 0 && second.calls > 0));
     }
 
     [Fact]

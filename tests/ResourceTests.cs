@@ -59,6 +59,11 @@ public class ResourceTests : IDisposable
         Assert.True(merged.Contains("z.ab"));
         Assert.False(ResIdxToolkit.MergeConfigIndexFile(a, Path.Combine(dir, "missing.txt")));
 
+        // with no index in the cache yet, the new one is moved there whole
+        Write(stream, "index.txt", "n.ab,5,false\n");
+        ResIdxToolkit.ResIdxFilesMergeAndUpdate(cache, stream, "index.txt", "a.txt", "b.txt", "c.txt", "d.txt");
+        Assert.Equal("n.ab,5,false\n", File.ReadAllText(Path.Combine(cache, "index.txt")));
+
         string index = Path.Combine(dir, "res", "index.txt");
         ResIdxToolkit.CreateNewBlankFile(index);
         Assert.Equal(0, new FileInfo(index).Length);
@@ -87,8 +92,9 @@ public class ResourceTests : IDisposable
     {
         Write(cache, "index.txt", "cached.ab,1,false\n");
         Write(cache, "cached.ab", "c");
-        Write(stream, "index.txt", "streamed.ab,2,false\n");
+        Write(stream, "index.txt", "streamed.ab,2,false\nzipped.ab,3,true\n");
         Write(stream, "streamed.ab", "s");
+        File.WriteAllBytes(Path.Combine(stream, "zipped.ab"), ICSharpCode.SharpZipLib.SharpZipToolkit.CompressBytes(Encoding.UTF8.GetBytes("z")));
         ResLoader loader = StartLoader();
 
         ResLoadStatus got = null;
@@ -100,6 +106,10 @@ public class ResourceTests : IDisposable
         Assert.Equal(ResLoadStatus.ST_OK, got.status);
         Assert.Equal("s", File.ReadAllText(got.res_path));
         Assert.True(loader.IsResCached("streamed.ab"));
+
+        // a compressed bundle is uncompressed on its way into the cache
+        loader.LoadRes("zipped.ab", (n, st) => got = st);
+        Assert.Equal("z", File.ReadAllText(got.res_path));
 
         loader.LoadRes("unknown.ab", (n, st) => got = st);
         Assert.Equal(ResLoadStatus.ST_UNKNOWN_RES, got.status);

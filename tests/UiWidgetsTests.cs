@@ -104,6 +104,9 @@ public class UiWidgetsTests : System.IDisposable
         Assert.True(TestProgram.StepUntil(() => watch.got.Count > 0, 6));
         Assert.Equal("item-7", watch.got[0][0]);
         Assert.Same(button, CenterCross.Instance.CurrentNode);
+
+        // ClickAgain, the default: the gaze that stays clicks again after another dwell
+        Assert.True(TestProgram.StepUntil(() => watch.got.Count > 1, 60));
     }
 
     [Fact]
