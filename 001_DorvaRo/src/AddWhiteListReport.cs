@@ -12,7 +12,7 @@ public class AddWhiteListReport : BaseReport
         // Whitelist offer event with tpos fixed at zero. The data argument is ignored.
         var msg = new Dictionary<string, string>();
         msg[ReportType.etype.ToString()] = Etype.whitelist.ToString();
-        msg[ReportType.tpos.ToString()] = ((int)0).ToString();
+        msg[ReportType.tpos.ToString()] = 0.ToString();
         ReportMessage(msg);
     }
 }

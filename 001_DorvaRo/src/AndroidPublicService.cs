@@ -308,7 +308,7 @@ public sealed class AndroidPublicService : AndroidServiceBase, IPublicService
         // placeholders, so all detail has to be in the dictionary.
         string json = JsonFx.Json.JsonWriter.Serialize(dic);
         Debug.Log(">report: " + json);
-        MojingSDK.Unity_AppSetEvent(json, "UNKNOWN", "UNKNOWN", (float)0.0, "UNKNOWN",(float)0.0);
+        MojingSDK.Unity_AppSetEvent(json, "UNKNOWN", "UNKNOWN", 0f, "UNKNOWN", 0f);
     }
 
     public bool GetTimeFormat()

@@ -15,7 +15,7 @@ public class WhiteListOKReport : BaseReport
         msg[ReportType.etype.ToString()] = Etype.click.ToString();
         msg[ReportType.clicktype.ToString()] = Clicktype.IDOK.ToString();
         msg[ReportType.pagetype.ToString()] = Pagetype.popup.ToString();
-        msg[ReportType.tpos.ToString()] = ((int)0).ToString();
+        msg[ReportType.tpos.ToString()] = 0.ToString();
         ReportMessage(msg);
     }
 }

@@ -15,7 +15,7 @@ public class WhiteListUnlockedClickReport : BaseReport
         msg[ReportType.etype.ToString()] = Etype.click.ToString();
         msg[ReportType.clicktype.ToString()] = Clicktype.unlocked.ToString();
         msg[ReportType.pagetype.ToString()] = Pagetype.vdp_claritychg.ToString();
-        msg[ReportType.tpos.ToString()] = ((int)0).ToString();
+        msg[ReportType.tpos.ToString()] = 0.ToString();
         ReportMessage(msg);
     }
 }
