@@ -288,30 +288,30 @@ public class BFMJVRHandleManager : MonoBehaviour
     /// </summary>
     bool GetState(float oldValue, float newValue)
     {
-        bool temp = false;
+        bool isAhead = false;
         if (newValue > oldValue)
         {
             if (newValue > 270 && newValue < 360 && oldValue < 90 && oldValue >= 0)
             {
-                temp = false;
+                isAhead = false;
             }
             else
             {
-                temp = true;
+                isAhead = true;
             }
         }
         else
         {
             if (newValue >= 0 && newValue < 90 && oldValue > 270 && oldValue < 360)
             {
-                temp = true;
+                isAhead = true;
             }
             else
             {
-                temp = false;
+                isAhead = false;
             }
         }
-        return temp;
+        return isAhead;
     }
 
     void MethodTest()

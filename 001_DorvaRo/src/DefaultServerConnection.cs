@@ -158,18 +158,18 @@ public class DefaultServerConnection : MonoBehaviour
 				// "items/list.js". With a single slash it yields the whole url. With no slash the
 				// inner search start becomes -2, which String.LastIndexOf rejects, and the catch
 				// below then falls through to the network path.
-				string text = url.Substring(Mathf.Clamp(url.LastIndexOf('/', url.LastIndexOf('/') - 1) + 1, 0, url.Length));
+				string cacheKey = url.Substring(Mathf.Clamp(url.LastIndexOf('/', url.LastIndexOf('/') - 1) + 1, 0, url.Length));
 				// "items/list.js" maps to the file "items_list" under LOCAL_JS_CACHE. The same
 				// mapping is repeated in DownloadWithBestHttp, so both must change together.
-				string text2 = SysDef.LOCAL_JS_CACHE + text.Replace(".js", string.Empty).Replace("/", "_");
-				if (File.Exists(text2))
+				string cacheFilePath = SysDef.LOCAL_JS_CACHE + cacheKey.Replace(".js", string.Empty).Replace("/", "_");
+				if (File.Exists(cacheFilePath))
 				{
 					string body = string.Empty;
 					// lockObj is static, so cache reads are serialized across every instance of
 					// this class.
 					lock (lockObj)
 					{
-						byte[] bytesSrc = File.ReadAllBytes(text2);
+						byte[] bytesSrc = File.ReadAllBytes(cacheFilePath);
 						byte[] bytesDst = null;
 						// Cached files hold LZMA-compressed bytes and are decoded before being
 						// parsed like a live reply.
@@ -200,15 +200,15 @@ public class DefaultServerConnection : MonoBehaviour
 		{
 		case DRequestMethodType.GET:
 		{
-			string text3 = string.Empty;
+			string queryString = string.Empty;
 			foreach (KeyValuePair<string, string> item in dic)
 			{
-				text3 = text3 + item.Key + "=" + WWW.EscapeURL(item.Value) + "&";
+				queryString = queryString + item.Key + "=" + WWW.EscapeURL(item.Value) + "&";
 			}
 			// The tick count is always the last query field, so every GET url is unique and no
 			// trailing '&' is left. For {a=1} the query becomes "a=1&638...".
-			text3 += DateTime.Now.Ticks;
-			request(url, text3, completeCallBack, errorCallBack, screenLoadingFlag, retryFlag, screenLoadingBlackFlag);
+			queryString += DateTime.Now.Ticks;
+			request(url, queryString, completeCallBack, errorCallBack, screenLoadingFlag, retryFlag, screenLoadingBlackFlag);
 			break;
 		}
 		case DRequestMethodType.POST:
@@ -279,22 +279,22 @@ public class DefaultServerConnection : MonoBehaviour
 
 	private void request<T>(string url, WWWForm form, string query_string, Action<T> completeCallBack = null, ErrorCallBack errorCallBack = null, bool screenLoadingFlag = true, bool retryFlag = true, bool screenLoadingBlackFlag = true)
 	{
-		string text = url;
+		string fullUrl = url;
 		if (query_string != null)
 		{
-			text = url + "?" + query_string;
+			fullUrl = url + "?" + query_string;
 		}
 		// Urls not starting with "http" are treated as relative to ApplicationVO.apiServer.
-		text = ((!text.StartsWith("http")) ? (ApplicationVO.apiServer + text) : text);
+		fullUrl = ((!fullUrl.StartsWith("http")) ? (ApplicationVO.apiServer + fullUrl) : fullUrl);
 		WWW www;
 		if (form == null)
 		{
-			www = new WWW(text);
+			www = new WWW(fullUrl);
 		}
 		else
 		{
 			// Passing form data makes WWW send a POST. Without a form it sends a GET.
-			www = new WWW(text, form.data);
+			www = new WWW(fullUrl, form.data);
 		}
 		StartCoroutine(WaitForRequest(www, url, form, query_string, completeCallBack, errorCallBack, screenLoadingFlag, retryFlag, screenLoadingBlackFlag));
 		RequestRetryVO requestRetryVO = new RequestRetryVO();
@@ -305,9 +305,9 @@ public class DefaultServerConnection : MonoBehaviour
 		};
 		// Only the first pending request per full url is tracked. A duplicate keeps the earlier
 		// retry entry.
-		if (!requestDic.ContainsKey(text))
+		if (!requestDic.ContainsKey(fullUrl))
 		{
-			requestDic.Add(text, requestRetryVO);
+			requestDic.Add(fullUrl, requestRetryVO);
 		}
 		if (screenLoadingFlag && showScreenLoading != null)
 		{
@@ -348,11 +348,11 @@ public class DefaultServerConnection : MonoBehaviour
 						{
 							Directory.CreateDirectory(SysDef.LOCAL_JS_CACHE);
 						}
-						string text = url.Substring(Mathf.Clamp(url.LastIndexOf('/', url.LastIndexOf('/') - 1) + 1, 0, url.Length));
-						string text2 = SysDef.LOCAL_JS_CACHE + text.Replace(".js", string.Empty).Replace("/", "_");
-						if (File.Exists(text2))
+						string cacheKey = url.Substring(Mathf.Clamp(url.LastIndexOf('/', url.LastIndexOf('/') - 1) + 1, 0, url.Length));
+						string cacheFilePath = SysDef.LOCAL_JS_CACHE + cacheKey.Replace(".js", string.Empty).Replace("/", "_");
+						if (File.Exists(cacheFilePath))
 						{
-							DateTime d = File.GetLastWriteTime(text2);
+							DateTime d = File.GetLastWriteTime(cacheFilePath);
 							// An existing cache file is only considered stale after 60 minutes
 							// since its last write.
 							if ((DateTime.Now - d).TotalMinutes > 60.0)
@@ -360,7 +360,7 @@ public class DefaultServerConnection : MonoBehaviour
 								new ClientCacheFileInfo
 								{
 									bytes = bytesDst,
-									filePath = text2
+									filePath = cacheFilePath
 								};
 							}
 						}
@@ -374,7 +374,7 @@ public class DefaultServerConnection : MonoBehaviour
 								new ClientCacheFileInfo
 								{
 									bytes = bytesDst,
-									filePath = text2
+									filePath = cacheFilePath
 								};
 							}
 						}

@@ -18,11 +18,11 @@ public class PicturePlayViewAction : BaseViewAction
                     _view = (PicturePlayView)ViewComponent;
                 // The payload is nested: Data[0] is an array holding a mode name, the page data,
                 // and a root path for tours.
-                object[] _object = (object[])((object[])notification.Data)[0];
-                if (_object[0].ToString() == "PicturePlayView_Normal")
+                object[] payload = (object[])((object[])notification.Data)[0];
+                if (payload[0].ToString() == "PicturePlayView_Normal")
                 {
-                    DebugHelper.Log("--------------------------------1-----"+_object[0].ToString());
-                    PanoramaPictureDetailPageData ppdpData = (PanoramaPictureDetailPageData)_object[1];
+                    DebugHelper.Log("--------------------------------1-----"+payload[0].ToString());
+                    PanoramaPictureDetailPageData ppdpData = (PanoramaPictureDetailPageData)payload[1];
                     _view.PicturePlayView_Roaming.SetActive(false);
                     _view.PicturePlayView_Normal.SetActive(true);
                     PicturePlayBtn.Instance.OpenBtn(PicturePlayBtn.BtnType._backButton);
@@ -33,15 +33,15 @@ public class PicturePlayViewAction : BaseViewAction
                     _view.NormalPlay(ppdpData.download_url, float.Parse(ppdpData.pov_heading));
                 }
                 // Any other mode name opens the view without starting playback.
-                if (_object[0].ToString() == "PicturePlayView_Roaming")
+                if (payload[0].ToString() == "PicturePlayView_Roaming")
                 {
-                    DebugHelper.Log("--------------------2-----------------" + _object[0].ToString());
-                    PanoramaRoamDetailPageData pppData = (PanoramaRoamDetailPageData)_object[1];
+                    DebugHelper.Log("--------------------2-----------------" + payload[0].ToString());
+                    PanoramaRoamDetailPageData roamData = (PanoramaRoamDetailPageData)payload[1];
                     _view.PicturePlayView_Roaming.SetActive(true);
-                    DebugHelper.Log("download_url=" + pppData.download_url);
-                    DebugHelper.Log("RootPath=" + _object[2].ToString());
+                    DebugHelper.Log("download_url=" + roamData.download_url);
+                    DebugHelper.Log("RootPath=" + payload[2].ToString());
                     _view.PicturePlayView_Normal.SetActive(false);
-                    _view.RoamingPlay(pppData.download_url, _object[2].ToString());
+                    _view.RoamingPlay(roamData.download_url, payload[2].ToString());
                     PicturePlayBtn.Instance.OpenBtn(PicturePlayBtn.BtnType._backButton);
                 }
                 if (vInfo != null)

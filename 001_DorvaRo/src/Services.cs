@@ -81,9 +81,8 @@ public sealed class Services
             if (_historyService == null)
             {
                 IServicePlatform historyPlatform = new HistoryServicePlatform();
-                // The local is named downloadService but holds the history service.
-                IService downloadService = historyPlatform.RegisterSevice();
-                _historyService = (IHistoryService)downloadService;
+                IService historyService = historyPlatform.RegisterSevice();
+                _historyService = (IHistoryService)historyService;
             }
             return _historyService;
         }

@@ -8,7 +8,7 @@ using JsonFx.Json;
 #if UNITY_STANDALONE_WIN
 public sealed class WindowsPublicService : WindowsServiceBase, IPublicService
 {
-    private int testValue = 100;
+    private int userBrightness = 100;
 
     public WindowsPublicService()
     {
@@ -55,7 +55,7 @@ public sealed class WindowsPublicService : WindowsServiceBase, IPublicService
 
     public int GetBrightnessUser()
     {
-        return testValue;
+        return userBrightness;
     }
 
     /// <summary>
@@ -111,7 +111,7 @@ public sealed class WindowsPublicService : WindowsServiceBase, IPublicService
 
     public void SetBrightnessUser(int value)
     {
-        testValue = value;
+        userBrightness = value;
     }
 
     /// <summary>

@@ -64,18 +64,18 @@ namespace DorvaRo
         /// The notification name equals the map key, so each key must also be a notification the
         /// details view listens for. An unknown key leaves every button normal and sends nothing.
         /// </summary>
-        private void selectSort(string ss)
+        private void selectSort(string sortKey)
         {
-            _selectedSort = ss;
+            _selectedSort = sortKey;
             foreach(var v in _sortBtnMap.Values)
             {
                 v.SetNormal();
             }
             BFButton btn = null;
-            if(_sortBtnMap.TryGetValue(ss, out btn))
+            if(_sortBtnMap.TryGetValue(sortKey, out btn))
             {
                 btn.SetSelectable();
-                App.Notifier.SendNotification(ss);
+                App.Notifier.SendNotification(sortKey);
             }
         }
 

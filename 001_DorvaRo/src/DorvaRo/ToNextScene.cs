@@ -19,7 +19,7 @@ namespace DorvaRo {
             App.SceneMgr.GetSceneAsync("TestScene", new Action<AsyncOperation>(OnSceneLoaded));
 		}
 
-        void OnSceneLoaded(AsyncOperation rrr)
+        void OnSceneLoaded(AsyncOperation operation)
 		{
 		    App.SceneMgr.OnSceneLoadFinish();
 		}
