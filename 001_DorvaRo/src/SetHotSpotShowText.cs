@@ -114,16 +114,16 @@ public class SetHotSpotShowText : MonoBehaviour {
 
     {
 
-        float d2d = mMvr.transform.localEulerAngles.z;
+        float headRollDeg = mMvr.transform.localEulerAngles.z;
 
         // Counter-rotating by the head's roll keeps the text upright while the head tilts.
-        mTargert.transform.localEulerAngles = new Vector3(0, 0, -d2d);
+        mTargert.transform.localEulerAngles = new Vector3(0, 0, -headRollDeg);
 
 
 
-        // The z roll is in degrees and 0.017453292 converts it to radians; TargetP.y is swung
+        // The z roll is in degrees and Mathf.Deg2Rad converts it to radians; TargetP.y is swung
         // around the view axis, so a 90 degree roll moves (0, y) to (y, 0).
-        mTargert.transform.localPosition = new Vector3(Mathf.Sin(d2d * 0.017453292f) * TargetP.y, Mathf.Cos(d2d * 0.017453292f) * TargetP.y, TargetP.z);
+        mTargert.transform.localPosition = new Vector3(Mathf.Sin(headRollDeg * Mathf.Deg2Rad) * TargetP.y, Mathf.Cos(headRollDeg * Mathf.Deg2Rad) * TargetP.y, TargetP.z);
 
     }
 
