@@ -95,7 +95,6 @@ public sealed class AndroidLocalService : AndroidServiceBase, ILocalService
 
 	public string GetDeviceURL ()
 	{
-		string test = JavaObject.CallStatic<string>("getDeviceURL");
-		return test;
+		return JavaObject.CallStatic<string>("getDeviceURL");
 	}
 }

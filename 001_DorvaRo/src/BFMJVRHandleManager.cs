@@ -143,8 +143,6 @@ public class BFMJVRHandleManager : MonoBehaviour
     /// </summary>
     void ResetPos(int dir)
     {
-        Vector3 v3 = Vector3.zero;
-
         float delTime = Time.time - startTime;
         Vector2 vel = Vector2.zero;
         switch (dir)
@@ -163,8 +161,7 @@ public class BFMJVRHandleManager : MonoBehaviour
                 break;
         }
 
-        v3 = startRot + new Vector3(vel.x, vel.y, 0);
-        rot = v3;
+        rot = startRot + new Vector3(vel.x, vel.y, 0);
     }
     #endregion
     bool init = false;

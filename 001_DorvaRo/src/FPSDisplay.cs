@@ -51,7 +51,7 @@ public class FPSDisplay : MonoBehaviour
 		if (timeleft <= 0.0)
 		{
 			//求出fps=累积fps/刷新次数  
-			fps = (float)accum / frames;
+			fps = accum / frames;
 			//让剩余时间加上更新周期  
 			timeleft = updateInterval;
 			//累积FPS重新置为0  

@@ -1219,8 +1219,7 @@ public class VideoPlayerView : BaseView
         DebugHelper.Log(">> Goto360Player "+(m_localData != null));
         if(m_localData != null)
         {
-            LocalData videoData = m_localData;
-            App.Notifier.SendNotification("OpenPanoramaVideoPlayView", new object[]{videoData, m_param});
+            App.Notifier.SendNotification("OpenPanoramaVideoPlayView", new object[]{m_localData, m_param});
         }
     }
 

@@ -232,7 +232,7 @@ namespace AlvoMex
 
             float fFactor = width / (float)height;
             Vector3 PlayScreenSize = MaxSize;
-            float fScreenRatio = MaxSize.x / (float)MaxSize.y;
+            float fScreenRatio = MaxSize.x / MaxSize.y;
             // A picture wider than the area is bounded by width, otherwise by height. For example,
             // 1920x1080 (ratio 1.78, below 1.846) gives y 780 and x about 1386.7. When rotated,
             // the scale is in mesh space, which is turned by the Z rotation.

@@ -252,8 +252,8 @@ namespace AlvoMex
             BFPlayerCommon.Log("iWidth" + dstWidth + " iHeight" + dstHeight);
             // For example, 1920x1080 gives dstRatio 0.5625, and vOut becomes 1440x810. vOffset is
             // then 0 after clamping, and uOffset is 0.
-            float uOffset = Mathf.Clamp(1 - dstWidth / (float)MaxSize.x, 0, 1) * 0.5f;
-            float vOffset = Mathf.Clamp(1 - (dstHeight / (float)MaxSize.y), 0, 1) * 0.5f;
+            float uOffset = Mathf.Clamp(1 - dstWidth / MaxSize.x, 0, 1) * 0.5f;
+            float vOffset = Mathf.Clamp(1 - (dstHeight / MaxSize.y), 0, 1) * 0.5f;
 
             m_LeftMesh.gameObject.GetComponent<Renderer>().material.SetFloat("_UOffset", uOffset);
             m_LeftMesh.gameObject.GetComponent<Renderer>().material.SetFloat("_VOffset", vOffset);

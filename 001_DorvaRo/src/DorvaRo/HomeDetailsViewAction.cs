@@ -37,13 +37,13 @@ namespace DorvaRo
                             // Optional Data[1] is a numeric string page type; -1 if it is absent.
                             dataType = int.Parse((string)((object[])notification.Data)[1]);
                         }
-                        ViewInfo viewInfo = App.UIMgr.GetTopStackView() as ViewInfo;
+                        ViewInfo viewInfo = App.UIMgr.GetTopStackView();
                         // The view id is kept so a late response cannot overwrite a different
                         // page's landscape data.
                         int curViewId = viewInfo.viewId;
                         App.ProxyMgr.GetProxy<HomeCenterPageProxy>().GetHomeCenterPageInfo(url, delegate(HomeCenterPageVO vos)
                         {
-                            ViewInfo topViewInfo = App.UIMgr.GetTopStackView() as ViewInfo;
+                            ViewInfo topViewInfo = App.UIMgr.GetTopStackView();
                             int newViewId = topViewInfo.viewId;
                             if (curViewId == newViewId && vos != null && vos.data != null && vos.data.landscape_url !=null)
                             {

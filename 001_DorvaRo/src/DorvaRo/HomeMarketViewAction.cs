@@ -39,7 +39,7 @@ namespace DorvaRo
                 case "SetHomeMarketViewData":
                     {
                         HeadNavItemData headData = (HeadNavItemData)((object[])notification.Data)[0];
-                        ViewInfo info = App.UIMgr.GetTopStackView() as ViewInfo;
+                        ViewInfo info = App.UIMgr.GetTopStackView();
                         // Saves the chosen head nav id so the header can reselect it when the page
                         // is restored.
                         info.SetBindRequestData(headData.nav_id, "SetHeadNavSelectNavID", false, false);
