@@ -469,11 +469,11 @@ public class DefaultServerConnection : MonoBehaviour
 			// null check used in the other branch.
 			if (www.responseHeaders.ContainsKey("ERRORS"))
 			{
-				ConfirmationVO vo = new ConfirmationVO("dummy", string.Empty, string.Empty, true, 2u, string.Empty);
+				ConfirmationVO vo = new ConfirmationVO("dummy", string.Empty, string.Empty, true, ConfirmationVO.CONFIRM_BIT, string.Empty);
 				showRetryDialog(vo);
 				return;
 			}
-			ConfirmationVO vo2 = new ConfirmationVO("dummy", string.Empty, string.Empty, true, 2u, string.Empty);
+			ConfirmationVO vo2 = new ConfirmationVO("dummy", string.Empty, string.Empty, true, ConfirmationVO.CONFIRM_BIT, string.Empty);
 			if (showRetryDialog != null)
 			{
 				showRetryDialog(vo2);
@@ -581,7 +581,7 @@ public class DefaultServerConnection : MonoBehaviour
 			}
 			if (requestDic[item.Key].retryFlag)
 			{
-				ConfirmationVO vo = new ConfirmationVO("dummy", string.Empty, string.Empty, true, 2u, string.Empty);
+				ConfirmationVO vo = new ConfirmationVO("dummy", string.Empty, string.Empty, true, ConfirmationVO.CONFIRM_BIT, string.Empty);
 				if (showRetryDialog != null)
 				{
 					showRetryDialog(vo);

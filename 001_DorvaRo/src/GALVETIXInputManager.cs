@@ -619,7 +619,7 @@ public class GALVETIXInputManager : MonoBehaviour
     {
         // Undoes SavePowerPattern: 60 fps, normal time, restored culling masks and reactivated
         // hidden objects.
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = DorvaRo.SysDef.TARGET_FPS;
         Time.timeScale = 1f;
         MojingSDK.Unity_ResetSensorOrientation();//手动重置一下 否则恢复后会有漂移
 

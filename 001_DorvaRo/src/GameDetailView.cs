@@ -37,7 +37,7 @@ public class GameDetailView : BaseView
         SetLabel(gameObject, "TitleText", vo.data.title);
         // The description is shortened to 88 characters. The more-info button at 731 appears only
         // when the full text is at least 88 long.
-        SetLabel(gameObject, "DetailText", UtilsTools.FormatStringByMaxNum(vo.data.desc, 88));
+        SetLabel(gameObject, "DetailText", UtilsTools.FormatStringByMaxNum(vo.data.desc, GlobalConstData.MaxTextNum));
 
         SetLabel(gameObject, "EvaluationCountText", vo.data.score_count + "条评价");
         // Convert.ToInt32 throws if download_count isn't numeric or doesn't fit in an int.

@@ -38,7 +38,7 @@ public class Online360MovieDetailView : BaseView
     {
         _vo = vo;
         SetLabel(gameObject, "TitleText", vo.data.title);
-        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(vo.data.desc, 88));
+        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(vo.data.desc, GlobalConstData.MaxTextNum));
         SetLabel(gameObject, "VideoSpecText", "免费"); 
         // duration is in seconds and is scaled to milliseconds for the formatter, so "125" becomes
         // 125000.

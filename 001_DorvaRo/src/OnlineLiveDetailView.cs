@@ -26,7 +26,7 @@ public class OnlineLiveDetailView : BaseView
         // Spaces are removed for display only. The length check below uses the original
         // description.
         string desc = vo.data.desc.Replace(" ", string.Empty);
-        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(desc, 88));
+        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(desc, GlobalConstData.MaxTextNum));
         AddTexture("BigDetailIcon", this.gameObject, vo.data.screenshot[0]);
         GameObject playBtn = GetChild("PlayBtn", gameObject);
         // Clickable and the label are reset on every call, because the same button is reused

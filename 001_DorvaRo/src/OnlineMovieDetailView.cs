@@ -37,7 +37,7 @@ public class OnlineMovieDetailView : BaseView
     public void SetContent(DetailMoviePageVO vo)
     {
         SetLabel(gameObject, "RealTitleText", vo.data.title);
-        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(vo.data.description, 88));
+        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(vo.data.description, GlobalConstData.MaxTextNum));
         SetLabel(gameObject, "DirectorText", "导演 : " + vo.data.directors);
         // The actor line is capped at 88 characters, like the description.
         SetLabel(gameObject, "StarringActorText", "主演 : " + vo.data.actors, 88);

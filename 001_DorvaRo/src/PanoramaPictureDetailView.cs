@@ -32,7 +32,7 @@ public class PanoramaPictureDetailView : BaseView
         SetLabel(gameObject, "TitleText", vo.data.title);
         // The description is shortened to 88 characters for the page; the same 88 decides below
         // whether the full-text button appears.
-        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(vo.data.desc, 88));
+        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(vo.data.desc, GlobalConstData.MaxTextNum));
         SetLabel(gameObject, "VideoSpecText", "免费");
         SetLabel(gameObject, "InfoText", "全景图片 / " + vo.data.size + " / " + vo.data.source);
         SetLabel(gameObject, "ScoreText", vo.data.score);

@@ -35,7 +35,7 @@ public class PanoramaRoamDetailView : BaseView
     {
         _vo = vo;
         SetLabel(gameObject, "TitleText", vo.data.title);
-        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(vo.data.desc, 88));
+        SetLabel(gameObject, "DetailDescriptionText", UtilsTools.FormatStringByMaxNum(vo.data.desc, GlobalConstData.MaxTextNum));
         SetLabel(gameObject, "VideoSpecText", "免费");
         SetLabel(gameObject, "InfoText", "全景漫游 / " + vo.data.size + " / " + vo.data.source);
         SetLabel(gameObject, "ScoreText", vo.data.score);
