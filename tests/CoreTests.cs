@@ -162,6 +162,39 @@ public class CoreTests
     }
 
     [Fact]
+    public void ANetworkErrorIsRetriedOnceWithTheSameQueryThenGivesAnErrorVo()
+    {
+        TestProgram.Boot(TestProgram.Data("core"));
+        TcpListener held = new TcpListener(IPAddress.Loopback, 0);   // answers each request with a server error
+        held.Start();
+        try
+        {
+            ErrorVO error = null;
+            List<string> asked = new List<string>();
+            App.Server.Get<LoginVO>("http://127.0.0.1:" + ((IPEndPoint)held.LocalEndpoint).Port + "/api/login.json",
+                new Dictionary<string, string> { { "id", "7" } }, v => { }, e => error = e);
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.True(TestProgram.StepUntil(() => held.Pending(), 200));
+                using (TcpClient client = held.AcceptTcpClient())
+                {
+                    asked.Add(new StreamReader(client.GetStream()).ReadLine());
+                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 500 Internal Server Error\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                    client.GetStream().Write(head, 0, head.Length);
+                }
+            }
+            Assert.True(TestProgram.StepUntil(() => error != null, 200));
+            Assert.All(asked, line => Assert.Contains("id=7", line));
+            Assert.Contains("500", error.result.errors[0]);
+            Assert.False(held.Pending());
+        }
+        finally
+        {
+            held.Stop();
+        }
+    }
+
+    [Fact]
     public void AReplyAfterTheTimeOutIsDroppedAndARetryAsked()
     {
         TestProgram.Boot(TestProgram.Data("core"));

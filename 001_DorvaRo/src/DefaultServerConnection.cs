@@ -452,9 +452,13 @@ public class DefaultServerConnection : MonoBehaviour
 				if (retryFlag)
 				{
 					yield return null;
-					// The single retry sends an empty query and passes retryFlag false, so a
-					// failed retry is not retried again.
-					request(url, string.Empty, completeCallBack, errorCallBack, screenLoadingFlag, false, screenLoadingFlag);
+					// The single retry sends the same form and query and passes retryFlag false,
+					// so a failed retry is not retried again.
+					request(url, form, query_string, completeCallBack, errorCallBack, screenLoadingFlag, false, screenLoadingBlackFlag);
+				}
+				else if (errorCallBack != null)
+				{
+					errorCallBack(new ErrorVO { result = new ErrorVO.ErrorResult { errors = new string[] { www.error } } });
 				}
 			}
 		}
