@@ -605,10 +605,10 @@ public class App {
 
 				using (WWW w = new WWW (loadURL)) {
 					Horizon.Debug.LogError ("Base1 Check 2");
+					while (!w.isDone) {
+						yield return null;
+					}
 					if (string.IsNullOrEmpty (w.error)) { 
-						while (!w.isDone) {
-							yield return null;
-						}
 						using (FileStream fs = new FileStream (base1AssetsResFolder, FileMode.Append)) {
 							fs.Write (w.bytes, 0, w.bytes.Length);
 						}
@@ -634,10 +634,10 @@ public class App {
 
 				using (WWW w = new WWW (loadURL)) {
 					Horizon.Debug.LogError ("Base2 Check 2");
+					while (!w.isDone) {
+						yield return null;
+					}
 					if (string.IsNullOrEmpty (w.error)) { 
-						while (!w.isDone) {
-							yield return null;
-						}
 						using (FileStream fs = new FileStream (base2AssetsResFolder, FileMode.Append)) {
 							fs.Write (w.bytes, 0, w.bytes.Length);
 						}
