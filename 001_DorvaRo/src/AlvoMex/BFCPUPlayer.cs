@@ -365,10 +365,10 @@ namespace AlvoMex
         /// </summary>
         public override void Play(string path, int startTime, bool rootDict = true, bool isAutoStart = true)
         {
-            _IsInitTexture = false;
             base.Play(path, startTime, rootDict, isAutoStart);
             MoviePath = path;
             Stop();
+            _IsInitTexture = false;
             CreatePlayer();
             if (rootDict)
             {
@@ -404,6 +404,7 @@ namespace AlvoMex
                 if (string.IsNullOrEmpty(www.error))
                 {
                     Debug.Log(write_path);
+                    Directory.CreateDirectory(Path.GetDirectoryName(write_path));
                     File.WriteAllBytes(write_path, www.bytes);
                     Call_Load(write_path, startTime);
                 }
