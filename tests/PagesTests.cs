@@ -362,6 +362,17 @@ public class PagesTests : IDisposable
         Assert.Equal(2, PlayerPrefs.GetInt("skin"));
         App.Notifier.SendNotification("SkinPeeler", (object)PlayerData.CurrentSkinIndex);
         Assert.True(TestProgram.StepUntil(() => sphere.material.mainTexture == family));
+
+        // SkinChange, the variant that loads from Resources: the skin it puts on stays shown
+        Texture2D zuixin = new Texture2D(2, 2);
+        Resources.Register("Temp/zuixin_00", zuixin);
+        SkinChange change = new GameObject("SkinChange").AddComponent<SkinChange>();
+        Serialized(change, "meshRenderer", sphere);
+        EngineHost.Step();
+        change.ChangeSkin(1, 0f, false);
+        EngineHost.Step();
+        Assert.Same(zuixin, sphere.material.mainTexture);
+        Assert.True(sphere.material.mainTexture != null);
     }
 
     [Fact]

@@ -164,12 +164,11 @@ public class SkinChange : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the loaded texture while it is still the material's texture, then frees unused
-    /// assets.
+    /// Lets go of the loaded texture, which the material still shows, then frees unused assets
+    /// such as the texture shown before.
     /// </summary>
     private void Unload()
     {
-        Destroy(texture2D);
         texture2D = null;
         Resources.UnloadUnusedAssets();
     }
