@@ -50,9 +50,9 @@ public class FlyContentData : FlyScreenItem
         pic_url = data["pic_url"].ToString();
     }
     /// <summary>
-    /// Parses a JSON array into entries. Input that is not an array yields no entries.
+    /// Parses a JSON array into entries and returns them. Input that is not an array yields no entries.
     /// </summary>
-    public void SetItemsInfo(string deviceJson)
+    public List<object> SetItemsInfo(string deviceJson)
     {
         DebugHelper.LogWarning("FlyContentData,SetItemsInfo");
         List<object> datas = new List<object>();
@@ -68,6 +68,7 @@ public class FlyContentData : FlyScreenItem
            }
        }
        Debug.LogWarning("datas count " + datas.Count);
+       return datas;
     }
 }
 public class FlyScreenResource : MonoBehaviour {
