@@ -9,7 +9,7 @@ public class OTAUITextureManager : BaseOTAAssetManager
     public void GetAsset(string assetName, int version, AssetLoadListener callback)
     {
         string url = GetUITextureURL(assetName);
-        GetAsset(assetName, url, 11, callback, OTADownloaderType.PckEnableResume_Showloading);
+        GetAsset(assetName, url, version, callback, OTADownloaderType.PckEnableResume_Showloading);
     }
 
     public static string GetUITextureURL(string texutreName)
