@@ -38,18 +38,18 @@ public class ApplicationVO
 
     public static Dictionary<string, string> serverDict = new Dictionary<string, string> {
         { "test", "http://192.168.133.10/public/" },
-        { "Alpha(w2)", "http://w2.cardserver.example/cardserver/public/" },
-		{ "Beta", "http://beta.gameserver.example/public/" },
-        { "Delta", "http://delta.gameserver.example/public/" },
-        { "Audio", "http://stage.gameserver.example/public/" },
-        { "Prod", "http://www.gameserver.example/public/" },
-        { "W1", "http://w1.cardserver.example/cardserver/public/" },
-        { "W3", "http://w3.cardserver.example/cardserver/public/" },
-        { "W4", "http://w4.cardserver.example/cardserver/public/" },
-        { "W5", "http://w5.cardserver.example/cardserver/public/" },
-        { "W6", "http://w6.cardserver.example/cardserver/public/" },
-        { "W7", "http://w7.cardserver.example/cardserver/public/" },
-        { "W8(Hotfix)", "http://w8.cardserver.example/cardserver/public/" }
+        { "Alpha(w2)", "https://w2.cardserver.example/cardserver/public/" },
+		{ "Beta", "https://beta.gameserver.example/public/" },
+        { "Delta", "https://delta.gameserver.example/public/" },
+        { "Audio", "https://stage.gameserver.example/public/" },
+        { "Prod", "https://www.gameserver.example/public/" },
+        { "W1", "https://w1.cardserver.example/cardserver/public/" },
+        { "W3", "https://w3.cardserver.example/cardserver/public/" },
+        { "W4", "https://w4.cardserver.example/cardserver/public/" },
+        { "W5", "https://w5.cardserver.example/cardserver/public/" },
+        { "W6", "https://w6.cardserver.example/cardserver/public/" },
+        { "W7", "https://w7.cardserver.example/cardserver/public/" },
+        { "W8(Hotfix)", "https://w8.cardserver.example/cardserver/public/" }
 
     };
     static public string serverSelected = "Dev";
